@@ -53,17 +53,17 @@ namespace SydaTia.Game
         {
             // Each event gets a fresh PointerEventData with no position or delta, so handlers must
             // not rely on them.
-            ExecuteEvents.Execute(m_TargetButton.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.endDragHandler);
+            ExecuteEvents.Execute(m_TargetButton.gameObject, new PointerEventData(UnityEngine.EventSystems.EventSystem.current), ExecuteEvents.endDragHandler);
         }
 
         void OnClickDownOnTarget()
         {
-            ExecuteEvents.Execute(m_TargetButton.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.beginDragHandler);
+            ExecuteEvents.Execute(m_TargetButton.gameObject, new PointerEventData(UnityEngine.EventSystems.EventSystem.current), ExecuteEvents.beginDragHandler);
         }
 
         void OnDragOnTarget()
         {
-            ExecuteEvents.Execute(m_TargetButton.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.dragHandler);
+            ExecuteEvents.Execute(m_TargetButton.gameObject, new PointerEventData(UnityEngine.EventSystems.EventSystem.current), ExecuteEvents.dragHandler);
         }
 
         private void Update()
@@ -105,7 +105,7 @@ namespace SydaTia.Game
 
         bool CheckIsTouchInTarget()
         {
-            PointerEventData eventData = new PointerEventData(EventSystem.current);
+            PointerEventData eventData = new PointerEventData(UnityEngine.EventSystems.EventSystem.current);
             eventData.position = Input.mousePosition;
             
             var graphicRaycaster = m_TargetButton.GetComponentInParent<GraphicRaycaster>();

@@ -163,7 +163,7 @@ namespace SydaTia.Game
             }
 
             // Sent on every release that passes the gate, even when no item was carried.
-            TSingleton<EventSystem>.S.Send<EventID>(EventID.OnEndDrag);
+            TSingleton<Ixberex.EventSystem>.S.Send<EventID>(EventID.OnEndDrag);
         }
 
         void PointerDown(PointerEventData eventData)
@@ -201,7 +201,7 @@ namespace SydaTia.Game
                     price = BigIntToShortHelper.BigToShortString(new BigInteger(conf.priceRecycle), "", BigIntToShortHelper.ShortType.ShortLine);
                 }
 
-                TSingleton<EventSystem>.S.Send<EventID>(EventID.OnBeginDrag, price);
+                TSingleton<Ixberex.EventSystem>.S.Send<EventID>(EventID.OnBeginDrag, price);
             }
 
 

@@ -214,7 +214,7 @@ namespace SydaTia.Game
                         var unlockitem = PlayerInfoMgr.GetUpgradeItemData(newSlot);
                         TMonoSingleton<UIMgr>.S.OpenTopPanel<UIID>(UIID.GuidePropertyPanel, parms: new object[] { item.icon, unlockitem.GetUnlockPrize() });
                     }
-                   TSingleton<CreditServerMgr>.S.MissionSubmit(string.Format("{0}{1}", "newpig_", newSlot), num: 1);
+                   TSingleton<CreditServerMgr>.S.MissionSubmit(string.Format("{0}{1}", "newpig_", newSlot), multiple: 1);
                    TSingleton<EventSystem>.S.Send(EventID.OnNewMaxLvl);
                 }
                 TSingleton<EventSystem>.S.Send(CreditEventID.OnCreditTaskTrigger, CreditTaskType.CheckPlayCount);

@@ -1,0 +1,7 @@
+namespace Ixberex
+{
+    public enum LoginType
+    {
+        Wechat,
+    }
+}

@@ -1,0 +1,87 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Ixberex
+{
+    /// <summary>
+    /// Static cache of the remote config defaults, keyed by remote key.
+    /// </summary>
+    public static class TDRemoteConfigTable
+    {
+        private static TDTableMetaData m_MetaData = new TDTableMetaData(Parse, "remoteConfig");
+        private static Dictionary<string, TDRemoteConfig> m_DataCache = new Dictionary<string, TDRemoteConfig>();
+        private static List<TDRemoteConfig> m_DataList = new List<TDRemoteConfig>();
+
+        private static void CompleteRowAdd(TDRemoteConfig tdData)
+        {
+
+        }
+
+        public static TDTableMetaData metaData
+        {
+            get { return m_MetaData; }
+        }
+
+        /// <summary>
+        /// The caches are cleared first, so Reload replaces the table.
+        /// </summary>
+        public static void Parse(byte[] fileData)
+        {
+            m_DataCache.Clear();
+            m_DataList.Clear();
+            DataStreamReader dataReader = new DataStreamReader(fileData);
+            int rowCount = dataReader.GetRowCount();
+            int[] fieldIndex = dataReader.GetFieldIndex(TDRemoteConfig.GetFieldHeadIndex());
+            for (int i = 0; i < rowCount; ++i)
+            {
+                TDRemoteConfig memberInstance = new TDRemoteConfig();
+                memberInstance.ReadRow(dataReader, fieldIndex);
+                OnAddRow(memberInstance);
+                memberInstance.Reset();
+                CompleteRowAdd(memberInstance);
+            }
+            Log.i(string.Format("Parse Success TDRemoteConfig"));
+        }
+
+        /// <summary>
+        /// A repeated key is logged and the later row is dropped.
+        /// </summary>
+        private static void OnAddRow(TDRemoteConfig memberInstance)
+        {
+            string id = memberInstance.key;
+            if (m_DataCache.ContainsKey(id))
+            {
+                Log.e(string.Format("Invaild,  TDRemoteConfigTable Id already exists {0}", id));
+                return;
+            }
+            m_DataCache.Add(id, memberInstance);
+            m_DataList.Add(memberInstance);
+        }
+
+        public static void Reload(byte[] fileData)
+        {
+            Parse(fileData);
+        }
+
+        public static int count
+        {
+            get { return m_DataCache.Count; }
+        }
+
+        public static List<TDRemoteConfig> dataList
+        {
+            get { return m_DataList; }
+        }
+
+        /// <summary>
+        /// An unknown key logs a warning and returns null.
+        /// </summary>
+        public static TDRemoteConfig GetData(string key)
+        {
+            if (m_DataCache.ContainsKey(key))
+                return m_DataCache[key];
+            Log.w(string.Format("Can't find key {0} in TDRemoteConfig", key));
+            return null;
+        }
+    }
+}

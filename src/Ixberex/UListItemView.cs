@@ -1,0 +1,9 @@
+namespace Ixberex
+{
+    /// <summary>
+    /// A plain row of a list view.
+    /// </summary>
+    public class UListItemView : IUListItemView
+    {
+    }
+}

@@ -1,0 +1,88 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Ixberex;
+
+namespace SydaTia.Game
+{
+    /// <summary>
+    /// Static cache of the notification texts by id.
+    /// </summary>
+    public static class TDNotificatorTable
+    {
+        private static TDTableMetaData m_MetaData = new TDTableMetaData(Parse, "notificator");
+        private static Dictionary<int, TDNotificator> m_DataCache = new Dictionary<int, TDNotificator>();
+        private static List<TDNotificator> m_DataList = new List<TDNotificator>();
+
+        private static void CompleteRowAdd(TDNotificator tdData)
+        {
+
+        }
+
+        public static TDTableMetaData metaData
+        {
+            get { return m_MetaData; }
+        }
+
+        /// <summary>
+        /// The caches are cleared first, so Reload replaces the table.
+        /// </summary>
+        public static void Parse(byte[] fileData)
+        {
+            m_DataCache.Clear();
+            m_DataList.Clear();
+            DataStreamReader dataReader = new DataStreamReader(fileData);
+            int rowCount = dataReader.GetRowCount();
+            int[] fieldIndex = dataReader.GetFieldIndex(TDNotificator.GetFieldHeadIndex());
+            for (int i = 0; i < rowCount; ++i)
+            {
+                TDNotificator memberInstance = new TDNotificator();
+                memberInstance.ReadRow(dataReader, fieldIndex);
+                OnAddRow(memberInstance);
+                memberInstance.Reset();
+                CompleteRowAdd(memberInstance);
+            }
+            Log.i(string.Format("Parse Success TDNotificator"));
+        }
+
+        /// <summary>
+        /// A repeated id is logged and the later row is dropped.
+        /// </summary>
+        private static void OnAddRow(TDNotificator memberInstance)
+        {
+            int id = memberInstance.id;
+            if (m_DataCache.ContainsKey(id))
+            {
+                Log.e(string.Format("Invaild,  TDNotificatorTable Id already exists {0}", id));
+                return;
+            }
+            m_DataCache.Add(id, memberInstance);
+            m_DataList.Add(memberInstance);
+        }
+
+        public static void Reload(byte[] fileData)
+        {
+            Parse(fileData);
+        }
+
+        public static int count
+        {
+            get { return m_DataCache.Count; }
+        }
+
+        public static List<TDNotificator> dataList
+        {
+            get { return m_DataList; }
+        }
+
+        /// <summary>
+        /// An unknown key logs a warning and returns null.
+        /// </summary>
+        public static TDNotificator GetData(int key)
+        {
+            if (m_DataCache.ContainsKey(key))
+                return m_DataCache[key];
+            Log.w(string.Format("Can't find key {0} in TDNotificator", key));
+            return null;
+        }
+    }
+}

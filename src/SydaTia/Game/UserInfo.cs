@@ -1,0 +1,9 @@
+namespace SydaTia.Game
+{
+    /// <summary>
+    /// The account that UserInfoMgr logs in with.
+    /// </summary>
+    public class UserInfo
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in of the Logic namespace, which the game only imports.
+namespace Logic
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
