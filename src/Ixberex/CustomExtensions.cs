@@ -24,19 +24,12 @@ namespace Ixberex
 
         /// <summary>
         /// A new instance of the class named typeName (full name, or a name in T's namespace)
-        /// from the loaded assemblies; null when there is none.
+        /// from T's assembly; null when there is none.
         /// </summary>
         public static T CreateHandler<T>(string typeName) where T : class
         {
-            foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                Type type = assembly.GetType(typeName) ?? assembly.GetType(typeof(T).Namespace + "." + typeName);
-                if (type != null)
-                {
-                    return Activator.CreateInstance(type) as T;
-                }
-            }
-            return null;
+            Type type = typeof(T).Assembly.GetType(typeName) ?? typeof(T).Assembly.GetType(typeof(T).Namespace + "." + typeName);
+            return type == null ? null : Activator.CreateInstance(type) as T;
         }
 
         /// <summary>

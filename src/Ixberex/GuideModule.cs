@@ -47,7 +47,7 @@ namespace Ixberex
         }
 
         /// <summary>
-        /// A class by its name, looked up in SydaTia.Game, then Ixberex, then as a full name.
+        /// A class of the game by its name, looked up in SydaTia.Game, then Ixberex, then as a full name.
         /// </summary>
         public static Type FindType(string name)
         {
@@ -56,14 +56,8 @@ namespace Ixberex
             {
                 return type;
             }
-            foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                type = asm.GetType("SydaTia.Game." + name) ?? asm.GetType("Ixberex." + name) ?? asm.GetType(name);
-                if (type != null)
-                {
-                    break;
-                }
-            }
+            Assembly asm = typeof(GuideModule).Assembly;
+            type = asm.GetType("SydaTia.Game." + name) ?? asm.GetType("Ixberex." + name) ?? asm.GetType(name);
             s_Types[name] = type;
             return type;
         }

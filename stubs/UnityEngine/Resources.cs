@@ -61,7 +61,7 @@ namespace UnityEngine
 
         internal static Type FindType(string fullName)
         {
-            foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            foreach (System.Reflection.Assembly a in System.Runtime.Loader.AssemblyLoadContext.GetLoadContext(typeof(Resources).Assembly).Assemblies)
             {
                 Type t = a.GetType(fullName);
                 if (t != null) return t;

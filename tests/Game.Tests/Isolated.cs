@@ -15,14 +15,14 @@ namespace Game.Tests
     {
         private static readonly string[] s_Own = { "Game", "UnityEngine", "Plugins", "Player", "LitJson", "Game.Tests" };
 
-        public static void Run(Type type, string methodName)
+        public static void Run(Type type, string methodName, params object[] args)
         {
             GameLoadContext context = new GameLoadContext();
             try
             {
                 Assembly tests = context.LoadFromAssemblyPath(typeof(Isolated).Assembly.Location);
                 MethodInfo body = tests.GetType(type.FullName).GetMethod(methodName, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
-                body.Invoke(null, null);
+                body.Invoke(null, args);
             }
             catch (TargetInvocationException e)
             {

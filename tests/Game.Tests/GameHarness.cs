@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using Ixberex;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Boots the game as the Player does (the same entry component through Player.Launcher), with
+    /// a data folder of the test's and, when a server port is given, an overlay settings asset that
+    /// points the client at the server stand-in. Frames are stepped in game time; network replies
+    /// arrive in real time, so the stepping waits a little for them.
+    /// </summary>
+    public sealed class GameHarness
+    {
+        private const float FRAME = 0.1f;
+        private readonly StringWriter m_Output = new StringWriter();
+
+        public string dataDir { get; }
+
+        public GameHarness(string dataDir, int serverPort = 0)
+        {
+            this.dataDir = dataDir;
+            string overlay = Path.Combine(dataDir, "overlay");
+            if (serverPort > 0)
+            {
+                string url = "http://127.0.0.1:" + serverPort;
+                Directory.CreateDirectory(Path.Combine(overlay, "Config"));
+                string asset = File.ReadAllText(Path.Combine(Player.Launcher.FindAssetsResources(), "Config", "CreditHttpConfig.asset"));
+                File.WriteAllText(Path.Combine(overlay, "Config", "CreditHttpConfig.asset"), asset.Replace("http://127.0.0.1:18080", url));
+            }
+            Console.SetOut(m_Output);
+            Player.Launcher.Boot(Player.Launcher.LoadSettings(Path.Combine(dataDir, "data"), overlay));
+        }
+
+        public string output
+        {
+            get { return m_Output.ToString(); }
+        }
+
+        public void Step(float seconds)
+        {
+            for (float t = 0; t < seconds; t += FRAME)
+            {
+                Engine.Step(FRAME);
+            }
+        }
+
+        /// <summary>
+        /// Steps until the condition holds; fails after a minute of game time or 20 real seconds.
+        /// </summary>
+        public void StepUntil(Func<bool> condition, string what)
+        {
+            DateTime deadline = DateTime.UtcNow.AddSeconds(20);
+            for (float t = 0; !condition(); t += FRAME)
+            {
+                Assert.True(t < 60 && DateTime.UtcNow < deadline, "timed out waiting for " + what + "\n" + Tail());
+                Engine.Step(FRAME);
+                Thread.Sleep(2);
+            }
+        }
+
+        public T Panel<T>() where T : AbstractPanel
+        {
+            foreach (AbstractPanel panel in TMonoSingleton<UIMgr>.S.GetOpenPanels())
+            {
+                if (panel is T)
+                {
+                    return (T)panel;
+                }
+            }
+            return null;
+        }
+
+        public string TopPanel()
+        {
+            List<AbstractPanel> panels = TMonoSingleton<UIMgr>.S.GetOpenPanels();
+            return panels.Count > 0 ? panels[0].name : null;
+        }
+
+        public void Click(string path)
+        {
+            Player.Commands.Click(path);
+            Engine.Step(FRAME);
+        }
+
+        public string Tail()
+        {
+            string text = output;
+            return text.Length > 3000 ? text.Substring(text.Length - 3000) : text;
+        }
+
+        public static string NewDataDir()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+    }
+}
