@@ -176,13 +176,14 @@ namespace Player
         public static void Drag(string fromPath, string toPath)
         {
             GameObject from = Find(fromPath);
-            GameObject to = Find(toPath);
             PointerEventData data = NewPointer(from);
             Engine.MovePointer(from.transform.position);
             ExecuteEvents.Execute(from, data, ExecuteEvents.pointerDownHandler);
             data.dragging = true;
             data.pointerDrag = from;
             ExecuteEvents.Execute(from, data, ExecuteEvents.beginDragHandler);
+            // The drop target is looked up once the drag has begun: some show only during a drag.
+            GameObject to = Find(toPath);
             Engine.MovePointer(to.transform.position);
             data.position = to.transform.position;
             ExecuteEvents.Execute(from, data, ExecuteEvents.dragHandler);

@@ -63,6 +63,23 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>
+        /// A first run's guest login: consent, the agree toggle, the guest button; returns when the
+        /// board is open and the server's points are shown.
+        /// </summary>
+        public void GuestLogin()
+        {
+            StepUntil(() => Panel<CreditLoginPanel>() != null, "the login screen");
+            if (Panel<SydaTia.Game.PrivacyPanel>() != null)
+            {
+                Click("PrivacyPanel/m_BtnAgree");
+            }
+            Click("CreditLoginPanel/m_ToggleAgree");
+            Click("CreditLoginPanel/m_BtnTouristLogin");
+            StepUntil(() => Panel<SydaTia.Game.MainPanel>() != null && !string.IsNullOrEmpty(DataClassHandler<CreditLocalData>.data.userId)
+                && DataClassHandler<CreditLocalData>.data.PtCount() > 0, "the board after the guest login");
+        }
+
         public T Panel<T>() where T : AbstractPanel
         {
             foreach (AbstractPanel panel in TMonoSingleton<UIMgr>.S.GetOpenPanels())

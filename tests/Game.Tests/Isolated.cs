@@ -13,7 +13,7 @@ namespace Game.Tests
     /// </summary>
     public static class Isolated
     {
-        private static readonly string[] s_Own = { "Game", "UnityEngine", "Plugins", "Player", "LitJson", "Game.Tests" };
+        private static readonly string[] s_Own = { "Game", "UnityEngine", "Plugins", "Player", "LitJSON", "Game.Tests" };
 
         public static void Run(Type type, string methodName, params object[] args)
         {
