@@ -443,6 +443,34 @@ namespace Ixberex
                 null,
                 "CreditPanels_Blue/CreditWithdrawConfirmPanel/CreditWithdrawCommitPanel");
 
+            UIDataTable.AddPanelData<CreditUI>(CreditUI.CreditTopEntryPanel,
+                null,
+                "CreditPanels_Blue/CreditTopEntryPanel/CreditTopEntryPanel_Blue");
+
+            UIDataTable.AddPanelData<CreditUI>(CreditUI.CreditMainPanel,
+                null,
+                "CreditPanels_Blue/CreditMainPanel/CreditMainPanel_Blue");
+
+            UIDataTable.AddPanelData<CreditUI>(CreditUI.CreditWheelPanel,
+                null,
+                "CreditPanels_Blue/CreditWheelPanel/CreditWheelPanel_Blue");
+
+            UIDataTable.AddPanelData<CreditUI>(CreditUI.CreditJackpotPanel,
+                null,
+                "CreditPanels_Blue/CreditJackpotPanel/CreditJackpotPanel_Blue");
+
+            UIDataTable.AddPanelData<CreditUI>(CreditUI.CreditJackpotPopPanel,
+                null,
+                "CreditPanels_Blue/CreditJackpotPanel/CreditJackpotPopPanel_Blue");
+
+            UIDataTable.AddPanelData<CreditUI>(CreditUI.CreditJackpotRulePanel,
+                null,
+                "CreditPanels_Blue/CreditJackpotPanel/CreditJackpotRulePanel_Blue");
+
+            UIDataTable.AddPanelData<CreditUI>(CreditUI.CreditAchievementPanel,
+                null,
+                "CreditPanels_Blue/CreditAchievementPanel/CreditAchievementPanel_Blue");
+
         }
 
         void RegisterCreditsPanel_Red()

@@ -52,9 +52,9 @@ namespace Ixberex
 		}
 
 		/// <summary>
-		/// Starts counting the tasks and joins today's jackpot.
+		/// Starts counting the tasks.
 		/// </summary>
-		public void StartTasks()
+		public void RegisterHandlers()
 		{
 			for(int i = 0; i < lstTasks.Count; i++)
 			{
@@ -63,6 +63,14 @@ namespace Ixberex
 					lstTasks[i].GetHandler().RegisterHandler(lstTasks[i]);
 				}
 			}
+		}
+
+		/// <summary>
+		/// Starts counting the tasks and joins today's jackpot.
+		/// </summary>
+		public void StartTasks()
+		{
+			RegisterHandlers();
 			isJoined = true;
 			// A prize still unpaid keeps the day it was joined on.
 			if(!isAttender)
@@ -83,7 +91,7 @@ namespace Ixberex
 					recorder.GetHandler().UnRegisterHandler();
 				}
 				recorder.ResetData();
-				// Binding again gives the task, now unfinished, a new handler for StartTasks.
+				// Binding again gives the task, now unfinished, a new handler for RegisterHandlers.
 				recorder.BindConf(recorder.GetConf());
 			}
 			isJoined = false;

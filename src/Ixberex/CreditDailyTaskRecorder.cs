@@ -46,7 +46,7 @@ namespace Ixberex
 			// one.
 			if(!completed)
 			{
-				m_Handler = new CreditTaskHandler ();
+				m_Handler = CustomExtensions.CreateHandler<CreditTaskHandler> ("CreditTaskHandler_" + conf.handler) ?? new CreditTaskHandler ();
 			}
 			SetDataDirty ();
 		}

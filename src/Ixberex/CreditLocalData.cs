@@ -162,6 +162,7 @@ namespace Ixberex
 			// before calling this.
 			drawData.dailyCount = TDCreditConstTable.GetKeyInt("DAILY_DRAW_LIMIT");
 			taskData.ResetTask ();
+			wheelData.ResetWheel ();
 
 			SetDataDirty();
 		}

@@ -81,9 +81,9 @@ namespace Ixberex
 
         private void OnClickMoreAd()
         {
-            // The bonus ad is offered only while bonusCount is positive; at zero the player is
-            // told to come back tomorrow.
-            if (DataClassHandler<CreditLocalData>.data.bonusCount > 0)
+            // The bonus ad is offered while bonusCount is under the daily limit; past it the
+            // player is told to come back tomorrow.
+            if (DataClassHandler<CreditLocalData>.data.bonusCount < TDCreditConstTable.GetKeyInt("DAILY_BONUS_COUNT"))
             {
                 AdDisplayer.Builder()
                     .SetOnAdShowResultCallback(OnAdFinishedEvent)

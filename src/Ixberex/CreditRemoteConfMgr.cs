@@ -39,6 +39,7 @@ namespace Ixberex
             this.fullCtrHandler = this.RegisterHandler(cId, new CreditRCCtrUpHandler("ctrup_frequency_full"));
             //广告展示策略
             this.adControlHandler = this.RegisterHandler(cId, new CreditRCADControlHandler("adcontrol"));
+            this.controlHandler = this.RegisterHandler(cId, new CreditRCControlHandler("IsControl"));
         }
         /// <summary>
         /// Adds the handler to the list before Init runs, so it is tracked even if Init throws.
@@ -67,6 +68,7 @@ namespace Ixberex
         public CreditRCInterRateHandler interRateHandler;
         public CreditRCCDNHandler CDNHandler;
         public CreditRCADControlHandler adControlHandler;
+        public CreditRCControlHandler controlHandler;
 
         List<CreditRCHandler> m_LstHandlers = new List<CreditRCHandler>();
 

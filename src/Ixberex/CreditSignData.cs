@@ -19,8 +19,9 @@ namespace Ixberex
 
 		public void OnLoadFinish()
 		{			
-			// After six sign-ins the cycle restarts, with today as the new start date.
-			if(signId >= 6)
+			// After the seven days are signed the cycle restarts on a later day, with that day as
+			// the new start date.
+			if(signId >= 7 && !isGetDaily())
 			{
 				strFirstStartTime = DateTime.Now.ToLongDateString ();
 				signId = 0;

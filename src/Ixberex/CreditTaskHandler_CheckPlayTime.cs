@@ -22,9 +22,6 @@ namespace Ixberex
 
         protected override void OnEventTrigger(int key, params object[] args)
         {
-            // The recorder gets 1 here without any check on args[0]. If base then matches the type
-            // it adds again, which is 2 per event.
-            m_Recorder.AddCurrent(1);
             base.OnEventTrigger(key, args);
         }
         protected override void UnRegisterEvent()
@@ -50,7 +47,7 @@ namespace Ixberex
                 CleanTimer();
                 return;
             }
-            TSingleton<EventSystem>.S.Send(CreditTaskType.CheckPlayTime);
+            TSingleton<EventSystem>.S.Send(CreditEventID.OnCreditTaskTrigger, CreditTaskType.CheckPlayTime);
         }
     }
 }

@@ -27,7 +27,7 @@ namespace Ixberex
             TSingleton<EventSystem>.S.Register((int)CreditEventID.OnCreditRemoteConfFetched_CoinDamp, OnCreditRemoteConfFetched_CoinDamp);
             TSingleton<EventSystem>.S.Register((int)CreditEventID.OnCreditMissionVerified, OnCreditMissionVerified);
 
-            DataClassHandler<CreditLocalData>.data.taskData.StartTasks();
+            DataClassHandler<CreditLocalData>.data.taskData.RegisterHandlers();
         }
 
         [Obsolete]

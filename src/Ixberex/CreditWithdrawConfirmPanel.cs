@@ -58,6 +58,11 @@ namespace Ixberex
                 CloseSelfPanel();
                 TMonoSingleton<UIMgr>.S.ClosePanelAsUIID<CreditUI>(CreditUI.CreditWithdrawPanel);
             }
+            else
+            {
+                CloseSelfPanel();
+                TMonoSingleton<UIMgr>.S.OpenTopPanel<CreditUI>(CreditUI.CreditWithdrawCommitPanel, null, m_MissionId);
+            }
         }
 
         private void OnCreditInviteInfoFetched(int key, params object[] args)

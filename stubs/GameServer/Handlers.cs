@@ -65,9 +65,10 @@ namespace GameServer
             return new { current_coin = u.coin, current_cash = s.Cash(u.coin), coin_delta = delta, cash_delta = (double)delta, rest_count = rest, record = Record(r) };
         }
 
-        static bool IsWxCode(string code)
+        /// <summary>A sign-in code is exchanged only when it comes from the messaging app for the app this server is set up for.</summary>
+        static bool IsWxCode(ServerState s, Dictionary<string, string> q, string code)
         {
-            return code.StartsWith(WX_CODE_PREFIX, StringComparison.Ordinal) && code.Length > WX_CODE_PREFIX.Length;
+            return Get(q, "app_id") == s.Settings.wx_appid && code.StartsWith(WX_CODE_PREFIX, StringComparison.Ordinal) && code.Length > WX_CODE_PREFIX.Length;
         }
 
         static string OpenId(string code)
@@ -82,7 +83,7 @@ namespace GameServer
             bool isNew = user == null;
             if (isNew)
             {
-                user = s.CreateUser(device, "玩家");
+                user = s.CreateUser(device, "游客");
             }
             return Reply.Ok(UserData(s, user, isNew));
         }
@@ -90,7 +91,7 @@ namespace GameServer
         static Reply RegisterBySns(ServerState s, Dictionary<string, string> q)
         {
             string code = Get(q, "bind_code");
-            if (!IsWxCode(code))
+            if (!IsWxCode(s, q, code))
             {
                 return Reply.Error(ResultCode.ERR_PARAM);
             }
@@ -117,7 +118,7 @@ namespace GameServer
         {
             var user = s.FindUser(Get(q, "user_id"));
             string code = Get(q, "bind_code");
-            if (user == null || !IsWxCode(code))
+            if (user == null || !IsWxCode(s, q, code))
             {
                 return Reply.Error(ResultCode.ERR_PARAM);
             }

@@ -8,6 +8,7 @@ namespace GameServer
     public sealed class ServerSettings
     {
         public string sign_key;
+        public string wx_appid;
         public int invitation_award;
         public int today_exchange_rate;
         public double[] level_scale;

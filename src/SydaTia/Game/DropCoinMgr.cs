@@ -22,6 +22,10 @@ namespace SydaTia.Game
             //初始化掉落的内容
             m_DropTimer = TMonoSingleton<Timer>.S.Post2Scale(OnDropCoin, TDCreditConstTable.GetKeyInt("DAILY_DROP_DELAY"), -1);
             m_DropMaxCount = TDCreditConstTable.GetKeyInt("DAILY_DROP_COUNT");
+            if (DataClassHandler<CreditLocalData>.data.dropBonusCount >= m_DropMaxCount)
+            {
+                OnDropMax(0);
+            }
         }
 
         private void OnDropCoin(int count)

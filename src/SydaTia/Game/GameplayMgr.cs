@@ -43,7 +43,7 @@ namespace SydaTia.Game
 
         public bool IsControl
         {
-            get { return m_IsControl; }
+            get { return m_IsControl || TSingleton<CreditRemoteConfMgr>.S.controlHandler?.ControlKey > 0; }
         }
         /// <summary>
         /// Runs once at startup. With no saved userId, the rest of startup waits for the login
@@ -121,6 +121,7 @@ namespace SydaTia.Game
             TSingleton<EventSystem>.S.Register(EngineEventID.OnApplicationFocusChange, OnGameFocusChange);
             TMonoSingleton<UIMgr>.S.ClosePanelAsUIID(CreditUI.CreditLoginPanel);
             TSingleton<MergeMgr>.S.Init();
+            TMonoSingleton<CreditMgr>.S.ShowEntryUI();
             TSingleton<DropCoinMgr>.S.Init();
             CheckTimeReward();
         }

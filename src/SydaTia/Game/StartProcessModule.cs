@@ -29,6 +29,7 @@ namespace SydaTia.Game
             GameMgr.S.AddCom<CommonResModule>();
             GameMgr.S.AddCom<GuideModule>();
             TSingleton<ColorModule>.S.Init();
+            TSingleton<ActivityModuleMgr>.S.Init();
 
             TSingleton<SignSystem>.S.InitSignSystem();
             TSingleton<SecurityMgr>.S.DoSecurityChecker();

@@ -100,9 +100,8 @@ namespace SydaTia.Game
                        {
                            if (claimData != null && claimData.code == 0)
                            {
-                               string rewardId = ActivityDataMgr.GetWheelActivityData().GetRemoteReward(m_Conf.id);
                                string values = string.Format("{0},{1},{2}", m_InputName.text, m_InputPhone.text, m_InputAddress.text);
-                               TSingleton<CreditServerMgr>.S.StoreUserData(rewardId, values, (result) =>
+                               TSingleton<CreditServerMgr>.S.StoreUserData(DataClassHandler<CreditLocalData>.data.creditServerStoreData.GetStoreKey(), values, (result) =>
                                {
                                    Log.w("data  数据上报是否成功= " + result.code + "  " + result.overwritten.ToString());
                                });

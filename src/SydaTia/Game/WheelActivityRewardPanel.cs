@@ -85,14 +85,14 @@ namespace SydaTia.Game
             {
                 CloseSelfPanel();
                 WheelActivityData wheelData = ActivityDataMgr.GetWheelActivityData();
-                wheelData.AddItem(m_RewardID, 1);
+                wheelData.AddItem(TDWheelActivityRewardTable.GetData(m_RewardID).pieceID, 1);
                 wheelData.AddRedeemItemData(m_RewardID, CustomExtensions.GetTimeStamp());
                 DataAnalysisMgr.S.CustomEvent("activity_fragment_video", "");
                 TDWheelActivityReward confData = TDWheelActivityRewardTable.GetData(m_RewardID);
                 string isCommit = ActivityDataMgr.GetWheelActivityData().GetRemoteReward(confData.id);
                 // The server is told only when this fragment makes the count exactly equal
                 // pieceNum, so it is reported once per completed set.
-                if (confData != null && !string.IsNullOrEmpty(isCommit) && confData.pieceNum == wheelData.GetDataByID(m_RewardID).piece)
+                if (confData != null && !string.IsNullOrEmpty(isCommit) && confData.pieceNum == wheelData.GetDataByID(confData.pieceID).piece)
                 {
                     CreditServerMgr.S.ReportCollectPrize(isCommit, data => { }
                     );
