@@ -5,11 +5,11 @@ namespace Ixberex
 {
     /// <summary>
     /// A list of rows: SetDataCount shows that many and has the cell renderer fill each with
-    /// (row, index).
+    /// (row, index). A component, so that a view fills a field of this type.
     /// </summary>
-    public interface IUListView
+    public abstract class IUListView : MonoBehaviour
     {
-        void SetCellRenderer(Action<Transform, int> renderer);
-        void SetDataCount(int count);
+        public abstract void SetCellRenderer(Action<Transform, int> renderer);
+        public abstract void SetDataCount(int count);
     }
 }

@@ -8,7 +8,7 @@ namespace Ixberex
     /// Rows cloned from the inactive template m_ItemPrefab under m_Content, one per data index,
     /// named Item0, Item1...; the clones are kept and reused, the ones past the count are hidden.
     /// </summary>
-    public class USimpleListView : MonoBehaviour, IUListView
+    public class USimpleListView : IUListView
     {
         [SerializeField]
         protected GameObject m_ItemPrefab;
@@ -18,12 +18,12 @@ namespace Ixberex
         protected List<Transform> m_Items = new List<Transform>();
         private Action<Transform, int> m_CellRenderer;
 
-        public void SetCellRenderer(Action<Transform, int> renderer)
+        public override void SetCellRenderer(Action<Transform, int> renderer)
         {
             m_CellRenderer = renderer;
         }
 
-        public void SetDataCount(int count)
+        public override void SetDataCount(int count)
         {
             for (int i = m_Items.Count; i < count; i++)
             {

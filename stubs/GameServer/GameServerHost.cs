@@ -83,7 +83,7 @@ namespace GameServer
                 bool found = State.Settings.remote_config.TryGetValue(key, out var value);
                 Log(string.Format("/v1/kv/{0}/{1}/{2} -> success={3}", app, ns, key, found ? "true" : "false"));
                 object reply = found
-                    ? new { success = true, msg = "", data = new { app, k = key, ns, v = value.ValueKind == JsonValueKind.String ? value.GetString() : JsonSerializer.Serialize(value, JsonOptions) } }
+                    ? new { success = true, msg = "", data = new { app, k = key, ns, v = value.ValueKind == JsonValueKind.String ? Dated(value.GetString()) : JsonSerializer.Serialize(value, JsonOptions) } }
                     : new { success = false, msg = "key not found", data = (object)null };
                 return Results.Text(JsonSerializer.Serialize(reply, JsonOptions), "application/json", Encoding.UTF8);
             });
@@ -141,6 +141,14 @@ namespace GameServer
                 text.Append(p.Key).Append('=').Append(p.Value).Append('&');
             }
             return Convert.ToHexStringLower(MD5.HashData(Encoding.UTF8.GetBytes(text.ToString().TrimEnd('&'))));
+        }
+
+        static readonly System.Text.RegularExpressions.Regex s_Day = new System.Text.RegularExpressions.Regex(@"\{today([+-]\d+)?:([^}]+)\}");
+
+        /// <summary>A remote value with "{today:fmt}" or "{today-6:fmt}" in it gets the server's day there, so an activity can run today.</summary>
+        string Dated(string v)
+        {
+            return s_Day.Replace(v, m => State.Clock().Date.AddDays(m.Groups[1].Success ? int.Parse(m.Groups[1].Value) : 0).ToString(m.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture));
         }
 
         static void Log(string line)

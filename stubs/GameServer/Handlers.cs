@@ -222,7 +222,7 @@ namespace GameServer
                 }
                 if (baseId.StartsWith("sign_", StringComparison.Ordinal) && user.records.Exists(r => r.baseId != baseId && r.baseId.StartsWith("sign_", StringComparison.Ordinal) && r.executedAt.Date == now.Date))
                 {
-                    return Reply.Error(ResultCode.MISSION_SIGNED);
+                    return Reply.Error(ResultCode.MISSION_DAILY_COUNT);
                 }
                 bool daily = conf.limit_type == "daily";
                 int limit = conf.limit_type == "once" ? 1 : conf.count;

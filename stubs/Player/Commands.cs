@@ -38,6 +38,8 @@ namespace Player
                         Drag(dragArgs[0], dragArgs[1]);
                         break;
                     case "touch": Touch(); break;
+                    case "press": Press(arg, true); break;
+                    case "release": Press(arg, false); break;
                     case "key": Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); break;
                     case "wait": return float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture);
                     case "pause": Pause(); break;
@@ -106,11 +108,12 @@ namespace Player
 
         /// <summary>
         /// The active object at PATH: object names joined by "/", from an open panel's root (the
-        /// topmost panel of that name) or from a scene root object.
+        /// topmost panel of that name) or from a scene root object; "name[i]" is the i-th (from 0)
+        /// of several children of that name.
         /// </summary>
         public static GameObject Find(string path)
         {
-            string[] parts = path.Split('/', 2);
+            string[] parts = path.Split('/');
             List<Transform> roots = new List<Transform>();
             foreach (AbstractPanel panel in TMonoSingleton<UIMgr>.S.GetOpenPanels())
             {
@@ -126,13 +129,37 @@ namespace Player
                 {
                     continue;
                 }
-                Transform node = parts.Length > 1 ? root.Find(parts[1]) : root;
+                Transform node = root;
+                for (int i = 1; i < parts.Length && node != null; i++)
+                {
+                    node = FindChild(node, parts[i]);
+                }
                 if (node != null && node.gameObject.activeInHierarchy)
                 {
                     return node.gameObject;
                 }
             }
             throw new ArgumentException("no active object at " + path);
+        }
+
+        private static Transform FindChild(Transform node, string part)
+        {
+            int index = 0;
+            int open = part.LastIndexOf('[');
+            if (open > 0 && part.EndsWith("]"))
+            {
+                index = int.Parse(part.Substring(open + 1, part.Length - open - 2));
+                part = part.Substring(0, open);
+            }
+            for (int i = 0; i < node.childCount; i++)
+            {
+                Transform child = node.GetChild(i);
+                if (child.name == part && index-- == 0)
+                {
+                    return child;
+                }
+            }
+            return null;
         }
 
         public static void Click(string path)
@@ -142,6 +169,9 @@ namespace Player
             {
                 throw new InvalidOperationException(path + " takes no input now");
             }
+            // A finger on the screen: the tap reaches the touch listeners too.
+            Engine.Touch(obj.transform.position);
+            EasyTouch.FireTouchStart(obj.transform.position);
             Button button = obj.GetComponent<Button>();
             Toggle toggle = obj.GetComponent<Toggle>();
             if (button != null)
@@ -178,6 +208,7 @@ namespace Player
             GameObject from = Find(fromPath);
             PointerEventData data = NewPointer(from);
             Engine.MovePointer(from.transform.position);
+            EasyTouch.FireTouchStart(from.transform.position);
             ExecuteEvents.Execute(from, data, ExecuteEvents.pointerDownHandler);
             data.dragging = true;
             data.pointerDrag = from;
@@ -193,6 +224,22 @@ namespace Player
             ExecuteEvents.Execute(from, data, ExecuteEvents.endDragHandler);
             data.dragging = false;
             ExecuteEvents.Execute(from, data, ExecuteEvents.pointerUpHandler);
+        }
+
+        /// <summary>
+        /// A finger put down on the object and held (down) or lifted (up).
+        /// </summary>
+        public static void Press(string path, bool down)
+        {
+            GameObject obj = Find(path);
+            if (down)
+            {
+                ExecuteEvents.Execute(obj, NewPointer(obj), ExecuteEvents.pointerDownHandler);
+            }
+            else
+            {
+                ExecuteEvents.Execute(obj, NewPointer(obj), ExecuteEvents.pointerUpHandler);
+            }
         }
 
         /// <summary>
@@ -233,7 +280,7 @@ namespace Player
         private static bool IsInteractive(GameObject obj)
         {
             Selectable selectable = obj.GetComponent<Selectable>();
-            if (selectable != null && !selectable.interactable)
+            if (selectable != null && (!selectable.interactable || !selectable.enabled))
             {
                 return false;
             }

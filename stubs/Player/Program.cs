@@ -16,14 +16,22 @@ namespace Player
         public static int Main(string[] args)
         {
             string dataDir = "PlayerData";
+            string device = null;
             for (int i = 0; i + 1 < args.Length; i++)
             {
                 if (args[i] == "--data")
                 {
                     dataDir = args[i + 1];
                 }
+                else if (args[i] == "--device")
+                {
+                    device = args[i + 1];
+                }
             }
-            Launcher.Boot(Launcher.LoadSettings(dataDir));
+            EngineSettings settings = Launcher.LoadSettings(dataDir);
+            // Another device, for a second player on the same server.
+            settings.androidId = device ?? settings.androidId;
+            Launcher.Boot(settings);
 
             BlockingCollection<string> lines = new BlockingCollection<string>();
             Thread reader = new Thread(() =>

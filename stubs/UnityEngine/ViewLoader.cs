@@ -96,6 +96,10 @@ namespace UnityEngine
                     Type elem = Serialization.ElementType(f.FieldType);
                     if (!IsSceneType(elem ?? f.FieldType)) continue;
                     Node match = FindDescendant(n, f.Name);
+                    if (match == null && elem == null && f.FieldType.Assembly != typeof(Object).Assembly && typeof(Component).IsAssignableFrom(f.FieldType))
+                    {
+                        match = FindDescendant(Root(n), f.Name) ?? (n.go.GetComponent(f.FieldType) != null ? n : null);
+                    }
                     if (match == null) continue;
                     if (elem == null)
                     {
@@ -113,6 +117,8 @@ namespace UnityEngine
                 }
             }
         }
+
+        static Node Root(Node n) => n.parent == null ? n : Root(n.parent);
 
         static Node FindDescendant(Node n, string name)
         {

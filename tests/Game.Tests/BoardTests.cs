@@ -359,14 +359,7 @@ namespace Game.Tests
         /// </summary>
         private static GameHarness Board(string dir, int port, string savedBoard = null)
         {
-            GameHarness game = new GameHarness(dir, port);
-            string[] guides = File.ReadAllLines(Path.Combine(Player.Launcher.FindAssetsResources(), "Table", "guide.txt"));
-            PlayerPrefs.SetString("guide_finish", string.Join(",", guides.Skip(1).Where(r => r.Length > 0).Select(r => r.Split('\t')[0])));
-            if (savedBoard != null)
-            {
-                PlayerPrefs.SetString("PlayerInfoData", savedBoard);
-            }
-            game.GuestLogin();
+            GameHarness game = GameHarness.OnBoard(dir, port, savedBoard);
             SyncIncome(game);
             return game;
         }

@@ -39,6 +39,7 @@ namespace Game.Tests
             {
                 Engine.settings.androidId = androidId;
             }
+            game.SkipTutorial();
             game.GuestLogin();
             game.Step(0.5f);
             return game;
@@ -104,6 +105,26 @@ namespace Game.Tests
                 Run(nameof(SignBody), null, server);
                 Run(nameof(SignAgainBody), null, server);
             }
+        }
+
+        [Fact]
+        public void PrizePopCoinsComeWithTheRewardPopupAndSubmitDailyPopcoin()
+        {
+            Run(nameof(PopCoinBody));
+        }
+
+        private static void PopCoinBody(string dir, GameServerHost server)
+        {
+            GameHarness game = Login(dir, server);
+            game.Click(Named("MainPanel", "m_BtnSign"));
+            WaitReward(game, "the sign reward");
+            Assert.NotNull(game.Panel<CreditPopPrizePanel>());
+            Assert.Equal(1, Local.popBonusCount);
+            game.Step(0.5f);
+            game.Click("CreditPopPrizePanel/m_Coins/Coin1/m_BtnCoin");
+            game.StepUntil(() => game.output.Contains("mission_id=daily_popcoin"), "the pop coin's mission");
+            CloseReward(game);
+            Assert.Null(game.Panel<CreditPopPrizePanel>());
         }
 
         private static void SignBody(string dir, GameServerHost server)

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using GameServer;
 using System.Threading;
 using Ixberex;
 using UnityEngine;
@@ -18,6 +20,7 @@ namespace Game.Tests
     {
         private const float FRAME = 0.1f;
         private readonly StringWriter m_Output = new StringWriter();
+        private readonly TextWriter m_SyncOutput;
 
         public string dataDir { get; }
 
@@ -32,13 +35,21 @@ namespace Game.Tests
                 string asset = File.ReadAllText(Path.Combine(Player.Launcher.FindAssetsResources(), "Config", "CreditHttpConfig.asset"));
                 File.WriteAllText(Path.Combine(overlay, "Config", "CreditHttpConfig.asset"), asset.Replace("http://127.0.0.1:18080", url));
             }
-            Console.SetOut(m_Output);
+            // The server stand-in writes its log from its own threads.
+            m_SyncOutput = TextWriter.Synchronized(m_Output);
+            Console.SetOut(m_SyncOutput);
             Player.Launcher.Boot(Player.Launcher.LoadSettings(Path.Combine(dataDir, "data"), overlay));
         }
 
         public string output
         {
-            get { return m_Output.ToString(); }
+            get
+            {
+                lock (m_SyncOutput)
+                {
+                    return m_Output.ToString();
+                }
+            }
         }
 
         public void Step(float seconds)
@@ -60,6 +71,50 @@ namespace Game.Tests
                 Assert.True(t < 60 && DateTime.UtcNow < deadline, "timed out waiting for " + what + "\n" + Tail());
                 Engine.Step(FRAME);
                 Thread.Sleep(2);
+            }
+        }
+
+        /// <summary>
+        /// A player past the tutorial: every guide of the guide table is marked done.
+        /// </summary>
+        public void SkipTutorial()
+        {
+            string[] guides = File.ReadAllLines(Path.Combine(Player.Launcher.FindAssetsResources(), "Table", "guide.txt"));
+            PlayerPrefs.SetString("guide_finish", string.Join(",", guides.Skip(1).Where(r => r.Length > 0).Select(r => r.Split('\t')[0])));
+        }
+
+        /// <summary>
+        /// A new player past the tutorial on the board after a guest login; savedBoard replaces the
+        /// saved PlayerInfoData.
+        /// </summary>
+        public static GameHarness OnBoard(string dir, int port, string savedBoard = null)
+        {
+            GameHarness game = new GameHarness(dir, port);
+            game.SkipTutorial();
+            if (savedBoard != null)
+            {
+                PlayerPrefs.SetString("PlayerInfoData", savedBoard);
+            }
+            game.GuestLogin();
+            return game;
+        }
+
+        /// <summary>
+        /// Runs a test body (dir, port) with the server stand-in on a free port, then hands the
+        /// server to the check.
+        /// </summary>
+        public static void RunOnServer(Type type, string body, string dir = null, Action<GameServerHost> check = null)
+        {
+            using (GameServerHost server = GameServerHost.Start(0))
+            {
+                Isolated.Run(type, body, dir ?? NewDataDir(), new Uri(server.BaseUrl).Port);
+                if (check != null)
+                {
+                    lock (server.State)
+                    {
+                        check(server);
+                    }
+                }
             }
         }
 

@@ -202,6 +202,7 @@ namespace Game.Tests
         private static void RemoteConfigBody(string dir, GameServerHost server)
         {
             GameHarness game = Boot(dir, server);
+            game.SkipTutorial();
             game.GuestLogin();
             game.StepUntil(() => game.output.Split("GameServer: /v1/kv/").Length >= 11, "the 10 remote keys");
             game.Step(0.5f);
@@ -215,7 +216,7 @@ namespace Game.Tests
             Assert.Equal(new[] { 3, 9000 }, new[] { conf.invitationHandler.inviteCountNeed, conf.invitationHandler.inviteCoinNeed });
             Assert.Equal(new[] { 6, 2 }, new[] { conf.coinCtrHandler.ctrUpDuration, conf.coinCtrHandler.ctrUpStart });
             Assert.Equal(30, conf.fullAdHandler.adCD);
-            Assert.Equal(server.State.Settings.remote_config["activity_key_new"].GetString(), conf.activityHandler.ActivityKey);
+            Assert.StartsWith(server.State.Clock().ToString("yyyyMMdd") + "|", conf.activityHandler.ActivityKey);
             Assert.Equal(server.State.Settings.remote_config["cdn_remote"].GetProperty("act_title").GetString(), conf.CDNHandler.CDNConf.act_title);
             Assert.True(conf.withdrawHandler.hasWithdraw);
         }
@@ -230,6 +231,7 @@ namespace Game.Tests
         private static void SettingsBody(string dir, GameServerHost server)
         {
             GameHarness game = Boot(dir, server);
+            game.SkipTutorial();
             game.GuestLogin();
             game.Click("MainPanel/Top/m_BtnPlayerInfo");
             game.Click("MyInfoPanel/m_BtnSetting");
@@ -271,6 +273,7 @@ namespace Game.Tests
         private static void MyInfoBody(string dir, GameServerHost server)
         {
             GameHarness game = Boot(dir, server);
+            game.SkipTutorial();
             game.GuestLogin();
             User user = OnlyUser(server);
             game.Click("MainPanel/Top/m_BtnPlayerInfo");

@@ -31,7 +31,7 @@ namespace Game.Tests
         private static void PopupBody(string dir, int port)
         {
             GameHarness game = Board(dir, port);
-            // Gas: an untaken double closed shows the full-screen ad; a watched one pays the gas again.
+            // Gas: an untaken double closed shows the full-screen mix view ad; a watched one pays the gas again.
             PlayerInfoMgr.AddGas(-PlayerInfoMgr.GetGasCount());
             BigInteger supply = TSingleton<MergeMgr>.S.GetGasSupplyVal();
             game.Click("MainPanel/Bottom/BuyArea/m_BtnGasNotEnough");
@@ -40,7 +40,9 @@ namespace Game.Tests
             game.Click(POPUP + "m_BtnClose");
             game.Step(0.5f);
             Assert.Null(game.Panel<GetPropertyPanel>());
-            Assert.Contains("Ad: interstitial local-MainInter closed", game.output);
+            Assert.NotNull(game.Panel<CreditMixAdDisplayPanel>());
+            Assert.Contains("FullscreenMixView shown", game.output);
+            game.Click("CreditMixAdDisplayPanel/m_BtnBack");
             game.Click("MainPanel/Bottom/BuyArea/m_BtnGasNotEnough");
             game.Click(POPUP + "m_BtnDouble");
             Assert.Null(game.Panel<GetPropertyPanel>());
@@ -366,14 +368,7 @@ namespace Game.Tests
         /// </summary>
         private static GameHarness Board(string dir, int port, string savedBoard = null)
         {
-            GameHarness game = new GameHarness(dir, port);
-            string[] guides = File.ReadAllLines(Path.Combine(Player.Launcher.FindAssetsResources(), "Table", "guide.txt"));
-            PlayerPrefs.SetString("guide_finish", string.Join(",", guides.Skip(1).Where(r => r.Length > 0).Select(r => r.Split('\t')[0])));
-            if (savedBoard != null)
-            {
-                PlayerPrefs.SetString("PlayerInfoData", savedBoard);
-            }
-            game.GuestLogin();
+            GameHarness game = GameHarness.OnBoard(dir, port, savedBoard);
             return game;
         }
 

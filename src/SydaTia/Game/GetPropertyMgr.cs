@@ -5,7 +5,7 @@ namespace SydaTia.Game
     /// <summary>
     /// Follows the reward popup: the reward whose double ad is playing, paid once the ad is
     /// watched, and whether the shown double was left untaken, which closing the popup answers
-    /// with a full-screen ad.
+    /// with the full-screen mix view ad.
     /// </summary>
     public class GetPropertyMgr : TSingleton<GetPropertyMgr>
     {
@@ -51,9 +51,7 @@ namespace SydaTia.Game
                 return;
             }
             m_IsUnDouble = false;
-            AdDisplayer.Builder()
-                .SetPlacementID("MainInter")
-                .Show("GetPropertyInter");
+            TMonoSingleton<UIMgr>.S.OpenTopPanel(CreditUI.CreditMixAdDisplayPanel, null, false);
         }
     }
 }

@@ -85,6 +85,12 @@ namespace SydaTia.Game
             this.RegisterEvent(CreditEventID.OnCreditPtUpdate, UpdateFormula);
             this.RegisterEvent(CreditEventID.OnCreditPtUpdate, UpdateFormula);            
             this.RegisterEvent(SDKEventID.OnMixViewViewClicked, OnClick);
+            // The prize pop coins come with the reward popup, DAILY_POP_COUNT times a day.
+            if (DataClassHandler<CreditLocalData>.data.popBonusCount < TDCreditConstTable.GetKeyInt(CreditDefine.DAILY_POP_COUNT))
+            {
+                DataClassHandler<CreditLocalData>.data.DoPopBonus();
+                TMonoSingleton<UIMgr>.S.OpenTopPanel(CreditUI.CreditPopPrizePanel);
+            }
             if (!TSingleton<CreditRemoteConfMgr>.S.adControlHandler.ADControl)
             {
                 // The top banner is used only when IsGasTaken is true and count mod ctrUpDuration
