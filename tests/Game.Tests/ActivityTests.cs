@@ -10,6 +10,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
+using static Game.Tests.GameHarness;
+
 namespace Game.Tests
 {
     /// <summary>
@@ -486,11 +488,6 @@ namespace Game.Tests
         {
             using (GameServerHost server = GameServerHost.Start(0))
             {
-                string[] key = server.State.Settings.remote_config["activity_key_new"].GetString().Split('|');
-                key[0] = DateTime.Today.ToString("yyyyMMdd");
-                key[1] = DateTime.Today.AddDays(-6).ToString("yyyy-M-d");
-                key[2] = DateTime.Today.ToString("yyyy-M-d");
-                server.State.Settings.remote_config["activity_key_new"] = JsonSerializer.SerializeToElement(string.Join("|", key));
                 string dir = GameHarness.NewDataDir();
                 foreach (string body in bodies)
                 {
@@ -526,21 +523,5 @@ namespace Game.Tests
             }, what);
         }
 
-        private static string Text(string path)
-        {
-            return Player.Commands.Find(path).GetComponent<Text>().text;
-        }
-
-        private static bool Shown(string path)
-        {
-            try
-            {
-                return Player.Commands.Find(path) != null;
-            }
-            catch (ArgumentException)
-            {
-                return false;
-            }
-        }
     }
 }

@@ -9,6 +9,8 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
+using static Game.Tests.GameHarness;
+
 namespace Game.Tests
 {
     /// <summary>
@@ -347,10 +349,7 @@ namespace Game.Tests
 
         private static void WithServer(string body)
         {
-            using (GameServerHost server = GameServerHost.Start(0))
-            {
-                Isolated.Run(typeof(BoardTests), body, GameHarness.NewDataDir(), new Uri(server.BaseUrl).Port);
-            }
+            GameHarness.RunOnServer(typeof(BoardTests), body);
         }
 
         /// <summary>
@@ -411,24 +410,6 @@ namespace Game.Tests
             DataClassHandler<PlayerInfoData>.data.GetSlotItemDatas().TryGetValue(id, out item);
             Assert.Equal(level, item == null ? -1 : item.lvlId);
             Assert.Equal(level < 0 ? null : level.ToString(), Shown(Slot(id) + "/LvlBg") ? Text(Slot(id) + "/LvlBg/m_TxtLvl") : null);
-        }
-
-        private static string Text(string path)
-        {
-            return Player.Commands.Find(path).GetComponent<Text>().text;
-        }
-
-        private static bool Shown(string path)
-        {
-            try
-            {
-                Player.Commands.Find(path);
-                return true;
-            }
-            catch (ArgumentException)
-            {
-                return false;
-            }
         }
 
         private static string DataField(string json, string field)

@@ -7,6 +7,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
+using static Game.Tests.GameHarness;
+
 namespace Game.Tests
 {
     /// <summary>
@@ -56,11 +58,6 @@ namespace Game.Tests
             {
                 return server.State.FindUser(id);
             }
-        }
-
-        private static string TextOf(string path)
-        {
-            return Player.Commands.Find(path).GetComponent<Text>().text;
         }
 
         /// <summary>
@@ -133,14 +130,14 @@ namespace Game.Tests
             game.Click(Named("MainPanel", "m_BtnSign"));
             WaitReward(game, "the sign reward");
             Assert.Contains("mission_id=sign_1 multiple=1 bonus=0 cost=0 -> code=0", game.output);
-            Assert.Contains(">200<", TextOf("GetPropertyPanel/m_TxtMainValue"));
+            Assert.Contains(">200<", Text("GetPropertyPanel/m_TxtMainValue"));
             Assert.Null(game.Panel<CreditSignPanel>());
             CloseReward(game);
 
             game.Click(Named("MainPanel", "m_BtnSign"));
-            Assert.Equal("已签", TextOf(SIGN + "/m_SignContainer/Day1/m_TxtDays"));
-            Assert.Equal("2天", TextOf(SIGN + "/m_SignContainer/Day2/m_TxtDays"));
-            Assert.Equal("双倍领取", TextOf(SIGN + "/m_BtnSign/m_TxtBtnName"));
+            Assert.Equal("已签", Text(SIGN + "/m_SignContainer/Day1/m_TxtDays"));
+            Assert.Equal("2天", Text(SIGN + "/m_SignContainer/Day2/m_TxtDays"));
+            Assert.Equal("双倍领取", Text(SIGN + "/m_BtnSign/m_TxtBtnName"));
             game.Click(SIGN + "/m_BtnSign");
             WaitReward(game, "the extra sign reward");
             Assert.Equal(1, Local.signData.signId);
@@ -161,7 +158,7 @@ namespace Game.Tests
             game.Click(Named("MainPanel", "m_BtnSign"));
             game.StepUntil(() => game.Panel<CreditCommonPopPanel>() != null, "the already-signed popup");
             Assert.Contains("mission_id=sign_1 multiple=1 bonus=0 cost=0 -> code=103", game.output);
-            Assert.Equal("今天已经签过到啦,请勿重复签到", TextOf("CreditCommonPopPanel_Blue/m_TxtWarning"));
+            Assert.Equal("今天已经签过到啦,请勿重复签到", Text("CreditCommonPopPanel_Blue/m_TxtWarning"));
             Assert.Null(game.Panel<GetPropertyPanel>());
             Assert.True(Local.signData.signId == 1 && Local.signData.isGetDaily());
             Assert.Equal(2400, ServerUser(server, Local.userId).coin);
@@ -246,12 +243,12 @@ namespace Game.Tests
             }
             Assert.True(Obj("MainPanel", "m_ObjRedpointTask").activeSelf);
             game.Click(Named("MainPanel", "m_BtnTask"));
-            Assert.Equal("购买5把宝刀", TextOf(TASK_ROW + "/m_TxtTitle"));
-            Assert.Equal("300", TextOf(TASK_ROW + "/m_TxtPt"));
+            Assert.Equal("购买5把宝刀", Text(TASK_ROW + "/m_TxtTitle"));
+            Assert.Equal("300", Text(TASK_ROW + "/m_TxtPt"));
             game.Click(TASK_ROW + "/m_BtnFinish");
             WaitReward(game, "the task reward");
             Assert.Contains("mission_id=daily_buy5 multiple=1 bonus=0 cost=0 -> code=0", game.output);
-            Assert.Equal("已领取", TextOf(TASK_ROW + "/m_BtnFinish/m_TxtBtnFinish"));
+            Assert.Equal("已领取", Text(TASK_ROW + "/m_BtnFinish/m_TxtBtnFinish"));
             Assert.False(Player.Commands.Find(TASK_ROW + "/m_BtnFinish").GetComponent<Button>().interactable);
             game.Click("GetPropertyPanel/m_BtnDouble");
             game.StepUntil(() => Local.PtCount() == 2600, "the doubled task reward");
@@ -309,7 +306,7 @@ namespace Game.Tests
             login7.RequestReward();
             game.StepUntil(() => game.Panel<CreditCommonPopPanel>() != null, "the refused second achievement claim");
             Assert.Contains("mission_id=achieve_login7 multiple=1 bonus=0 cost=0 -> code=102", game.output);
-            Assert.Equal("超出全局次数限制", TextOf("CreditCommonPopPanel_Blue/m_TxtWarning"));
+            Assert.Equal("超出全局次数限制", Text("CreditCommonPopPanel_Blue/m_TxtWarning"));
             Assert.Equal(3800, ServerUser(server, Local.userId).coin);
         }
 
@@ -345,14 +342,14 @@ namespace Game.Tests
             Player.Commands.Type("CreditGetInvitationPanel/m_InputCode", "NOCODE");
             game.Click("CreditGetInvitationPanel/m_BtnConfirm");
             game.StepUntil(() => game.Panel<CreditCommonPopPanel>() != null, "the refusal");
-            Assert.Equal("邀请码不存在", TextOf("CreditCommonPopPanel_Blue/m_TxtWarning"));
+            Assert.Equal("邀请码不存在", Text("CreditCommonPopPanel_Blue/m_TxtWarning"));
             game.Click("CreditCommonPopPanel_Blue/m_BtnBack");
 
             Player.Commands.Type("CreditGetInvitationPanel/m_InputCode", inviter.invitationCode);
             game.Click("CreditGetInvitationPanel/m_BtnConfirm");
             game.StepUntil(() => game.Panel<CreditGetInvitationPanel>() == null, "the bind");
             Assert.Contains("FloatMessage: 成功受邀,奖励3000元宝", game.output);
-            Assert.Equal("5000", TextOf("MyInfoPanel/m_TxtCoins"));
+            Assert.Equal("5000", Text("MyInfoPanel/m_TxtCoins"));
             Assert.Equal(5000, ServerUser(server, "100001").coin);
             Assert.Equal("100001", ServerUser(server, Local.userId).inviterId);
         }
@@ -363,8 +360,8 @@ namespace Game.Tests
             game.StepUntil(() => game.Panel<MainPanel>() != null && Local.PtCount() == 5000, "the inviter's award");
             game.Click(Named("MainPanel", "m_BtnPlayerInfo"));
             game.Click("MyInfoPanel/m_BtnShare");
-            game.StepUntil(() => TextOf("CreditInvitationPanel/m_TxtStatus") == "已邀请人数 : 1人", "the invite records");
-            Assert.Equal("我的邀请码 :      " + Local.inviteCode, TextOf("CreditInvitationPanel/m_TxtCode"));
+            game.StepUntil(() => Text("CreditInvitationPanel/m_TxtStatus") == "已邀请人数 : 1人", "the invite records");
+            Assert.Equal("我的邀请码 :      " + Local.inviteCode, Text("CreditInvitationPanel/m_TxtCode"));
             game.Click("CreditInvitationPanel/m_BtnCopyCode");
             Assert.Contains("Clipboard: " + Local.inviteCode, game.output);
         }
@@ -398,10 +395,10 @@ namespace Game.Tests
             game.StepUntil(() => Local.PtCount() == 6000, "the new balance");
             game.Click(Named("MainPanel", "m_BtnPlayerInfo"));
             game.Click("MyInfoPanel/m_BtnWithdraw");
-            Assert.Equal("所需元宝 3000", TextOf(WITHDRAW + "/m_TxtNeed"));
+            Assert.Equal("所需元宝 3000", Text(WITHDRAW + "/m_TxtNeed"));
             game.Click(WITHDRAW + "/m_BtnWithdraw");
-            game.StepUntil(() => TextOf(CONFIRM + "/m_BtnWithdraw/m_TxtButton") == "立即提现", "the invite check");
-            Assert.Equal("达标人数：1人", TextOf(CONFIRM + "/m_TxtOK"));
+            game.StepUntil(() => Text(CONFIRM + "/m_BtnWithdraw/m_TxtButton") == "立即提现", "the invite check");
+            Assert.Equal("达标人数：1人", Text(CONFIRM + "/m_TxtOK"));
             game.Click(CONFIRM + "/m_BtnWithdraw");
             Assert.Null(game.Panel<CreditWithdrawConfirmPanel>());
 
@@ -414,7 +411,7 @@ namespace Game.Tests
             Assert.NotNull(game.Panel<CreditServerConnectPanel>());
             game.StepUntil(() => game.Panel<CreditServerConnectPanel>() == null, "the withdraw result");
             Assert.Contains("/withdraw/api/v1/request_withdraw user_id=" + Local.userId + " mission_id=draw_0.3 -> code=0", game.output);
-            Assert.Equal("3000", TextOf(WITHDRAW + "/m_TxtTokens"));
+            Assert.Equal("3000", Text(WITHDRAW + "/m_TxtTokens"));
             WithdrawRecord record = Assert.Single(ServerUser(server, Local.userId).withdrawals);
             Assert.Equal(("张三", "110101199001011234", "提现活动", "Merge Game"), (record.realName, record.idCard, record.payRemark, record.comment));
         }
@@ -451,8 +448,8 @@ namespace Game.Tests
                     AddInvitee(server, Local.userId, earned);
                 }
                 game.Click(WITHDRAW + "/m_BtnWithdraw");
-                game.StepUntil(() => TextOf(CONFIRM + "/m_TxtInvited") == "已邀请好友：" + invitees.Length + "人", "the invite records");
-                Assert.Equal("去邀请", TextOf(CONFIRM + "/m_BtnWithdraw/m_TxtButton"));
+                game.StepUntil(() => Text(CONFIRM + "/m_TxtInvited") == "已邀请好友：" + invitees.Length + "人", "the invite records");
+                Assert.Equal("去邀请", Text(CONFIRM + "/m_BtnWithdraw/m_TxtButton"));
                 game.Click(CONFIRM + "/m_BtnWithdraw");
                 Assert.Contains("FloatMessage: 未达到提现要求", game.output);
                 Assert.Null(game.Panel<CreditWithdrawConfirmPanel>());
@@ -475,7 +472,7 @@ namespace Game.Tests
             game.Click(Named("MainPanel", "m_BtnPlayerInfo"));
             game.Click("MyInfoPanel/m_BtnWithdraw");
             game.Click(WITHDRAW + "/m_BtnBind");
-            game.StepUntil(() => Obj(WITHDRAW, "m_TxtWechat").activeSelf && TextOf(WITHDRAW + "/m_TxtWechat") == "微信用户" + Local.userId, "the bound profile");
+            game.StepUntil(() => Obj(WITHDRAW, "m_TxtWechat").activeSelf && Text(WITHDRAW + "/m_TxtWechat") == "微信用户" + Local.userId, "the bound profile");
             Assert.Contains("/app_login/api/v1/bind user_id=" + Local.userId + " bind_code=wxcode-1 -> code=0", game.output);
             Assert.Equal("openid-1", ServerUser(server, Local.userId).wechatOpenid);
             Assert.Equal("openid-1", Local.wechatId);
@@ -493,14 +490,14 @@ namespace Game.Tests
         {
             GameHarness game = Login(dir, server);
             game.Click("CreditTopEntryPanel_Blue/m_BtnEnter");
-            Assert.Equal("用户" + Local.userId, TextOf(HUB + "/m_TxtName"));
+            Assert.Equal("用户" + Local.userId, Text(HUB + "/m_TxtName"));
 
             game.Click(HUB + "/m_BtnWheel");
             MissionRecord prize = null;
             for (int spin = 1; prize == null; spin++)
             {
                 game.Click("CreditWheelPanel_Blue/m_BtnWheel");
-                Assert.Equal((10 - spin).ToString(), TextOf("CreditWheelPanel_Blue/m_BtnWheel/m_TxtWheelCount"));
+                Assert.Equal((10 - spin).ToString(), Text("CreditWheelPanel_Blue/m_BtnWheel/m_TxtWheelCount"));
                 game.Step(5f);
                 lock (server.State)
                 {
@@ -515,7 +512,7 @@ namespace Game.Tests
             game.Click(HUB + "/m_BtnJackpot");
             game.Click(JACKPOT + "/m_BtnAttend");
             game.StepUntil(() => game.Panel<CreditCommonPopPanel>() != null, "the attend popup");
-            Assert.Equal("报名成功，明日开奖", TextOf("CreditCommonPopPanel_Blue/m_TxtWarning"));
+            Assert.Equal("报名成功，明日开奖", Text("CreditCommonPopPanel_Blue/m_TxtWarning"));
             Assert.True(Player.Commands.Find(JACKPOT + "/m_ObjAttended").activeSelf);
             game.Click("CreditCommonPopPanel_Blue/m_BtnBack");
             game.Click(JACKPOT + "/m_BtnBack");
@@ -527,7 +524,7 @@ namespace Game.Tests
             Assert.Contains("SignIn: share", game.output);
             Assert.True(Local.isShared);
             game.Click(HUB + "/m_BtnAchieve");
-            Assert.Equal("累计购买100把宝刀", TextOf("CreditAchievementPanel_Blue/m_Scroll/m_Content/m_ItemBase(Clone)/m_TxtTitle"));
+            Assert.Equal("累计购买100把宝刀", Text("CreditAchievementPanel_Blue/m_Scroll/m_Content/m_ItemBase(Clone)/m_TxtTitle"));
         }
 
         /// <summary>

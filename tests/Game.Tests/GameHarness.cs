@@ -159,6 +159,35 @@ namespace Game.Tests
             Engine.Step(FRAME);
         }
 
+        /// <summary>
+        /// The component of the active object at a Player PATH.
+        /// </summary>
+        public static T Get<T>(string path) where T : Component
+        {
+            return Player.Commands.Find(path).GetComponent<T>();
+        }
+
+        public static string Text(string path)
+        {
+            return Get<UnityEngine.UI.Text>(path).text;
+        }
+
+        /// <summary>
+        /// Whether an active object is at that PATH.
+        /// </summary>
+        public static bool Shown(string path)
+        {
+            try
+            {
+                Player.Commands.Find(path);
+                return true;
+            }
+            catch (ArgumentException)
+            {
+                return false;
+            }
+        }
+
         public string Tail()
         {
             string text = output;

@@ -7,6 +7,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
+using static Game.Tests.GameHarness;
+
 namespace Game.Tests
 {
     /// <summary>
@@ -143,9 +145,5 @@ namespace Game.Tests
             game.StepUntil(() => game.Panel<GuideWordsPanel>() != null && Text(WORDS) == words, "the guide words " + words);
         }
 
-        private static string Text(string path)
-        {
-            return Player.Commands.Find(path).GetComponent<Text>().text;
-        }
     }
 }

@@ -7,6 +7,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
+using static Game.Tests.GameHarness;
+
 namespace Game.Tests
 {
     /// <summary>
@@ -42,11 +44,6 @@ namespace Game.Tests
             {
                 return Assert.Single(server.State.Users);
             }
-        }
-
-        private static string TextOf(string path)
-        {
-            return Player.Commands.Find(path).GetComponent<Text>().text;
         }
 
         private static CreditLocalData Local
@@ -88,7 +85,7 @@ namespace Game.Tests
             Assert.Null(game.Panel<CreditLoginPanel>());
             Assert.NotNull(game.Panel<GamingPanel>());
             Assert.NotNull(game.Panel<WorldUIPanel>());
-            game.StepUntil(() => TextOf("MainPanel/Top/m_TxtCoins") == "元宝: 2000", "the points on MainPanel");
+            game.StepUntil(() => Text("MainPanel/Top/m_TxtCoins") == "元宝: 2000", "the points on MainPanel");
             Assert.Equal(2000, user.coin);
             game.Step(0.2f);
             Assert.Contains("\"userId\":\"" + user.id + "\"", PlayerPrefs.GetString("CreditLocalData"));
@@ -180,7 +177,7 @@ namespace Game.Tests
             Assert.False(loginSeen);
             Assert.Contains("/app_login/api/v1/user_info user_id=" + id + " -> code=0", game.output);
             Assert.Contains("/mission/api/v1/get_info user_id=" + id + " -> code=0", game.output);
-            game.StepUntil(() => TextOf("MainPanel/Top/m_TxtCoins") == "元宝: 4321", "the server's points");
+            game.StepUntil(() => Text("MainPanel/Top/m_TxtCoins") == "元宝: 4321", "the server's points");
             Assert.InRange(TSingleton<HttpTime>.S.SUtcTimeStamps - DateTimeOffset.UtcNow.AddHours(3).ToUnixTimeSeconds(), -30, 30);
         }
 
@@ -236,7 +233,7 @@ namespace Game.Tests
             game.Click("MainPanel/Top/m_BtnPlayerInfo");
             game.Click("MyInfoPanel/m_BtnSetting");
             Assert.Equal("SettingPanel", game.TopPanel());
-            Assert.Equal("1.0.0", TextOf("SettingPanel/m_TxtVer"));
+            Assert.Equal("1.0.0", Text("SettingPanel/m_TxtVer"));
             game.Click("SettingPanel/m_BtnQA");
             game.Click("SettingPanel/m_BtnUA");
             game.Click("SettingPanel/m_BtnPA");
@@ -278,10 +275,10 @@ namespace Game.Tests
             User user = OnlyUser(server);
             game.Click("MainPanel/Top/m_BtnPlayerInfo");
             Assert.Equal("MyInfoPanel", game.TopPanel());
-            Assert.Equal("用户" + user.id, TextOf("MyInfoPanel/m_TxtName"));
-            Assert.Equal("邀请码:" + user.invitationCode, TextOf("MyInfoPanel/m_TxtInviteCode"));
-            Assert.Equal("2000", TextOf("MyInfoPanel/m_TxtCoins"));
-            Assert.Equal("0.20", TextOf("MyInfoPanel/m_TxtCredits"));
+            Assert.Equal("用户" + user.id, Text("MyInfoPanel/m_TxtName"));
+            Assert.Equal("邀请码:" + user.invitationCode, Text("MyInfoPanel/m_TxtInviteCode"));
+            Assert.Equal("2000", Text("MyInfoPanel/m_TxtCoins"));
+            Assert.Equal("0.20", Text("MyInfoPanel/m_TxtCredits"));
             Assert.Null(Player.Commands.Find("MyInfoPanel/m_ImgHead").GetComponent<Image>().sprite);
             game.Click("MyInfoPanel/m_BtnCopy");
             Assert.Equal(user.invitationCode, UniClipboard.GetText());

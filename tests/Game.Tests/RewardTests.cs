@@ -9,6 +9,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
+using static Game.Tests.GameHarness;
+
 namespace Game.Tests
 {
     /// <summary>
@@ -346,15 +348,10 @@ namespace Game.Tests
         /// </summary>
         private static User WithServer(string body)
         {
-            using (GameServerHost server = GameServerHost.Start(0))
-            {
-                s_LastDir = GameHarness.NewDataDir();
-                Isolated.Run(typeof(RewardTests), body, s_LastDir, Port(server));
-                lock (server.State)
-                {
-                    return server.State.Users.Single();
-                }
-            }
+            User user = null;
+            s_LastDir = GameHarness.NewDataDir();
+            GameHarness.RunOnServer(typeof(RewardTests), body, s_LastDir, server => user = server.State.Users.Single());
+            return user;
         }
 
         private static int Port(GameServerHost server)
@@ -438,26 +435,5 @@ namespace Game.Tests
             return Player.Commands.Find("MainPanel").GetComponentInChildren<GamingBtnBoost>(true).GetComponentsInChildren<Text>(true).Single(c => c.name == name).text;
         }
 
-        private static T Get<T>(string path) where T : Component
-        {
-            return Player.Commands.Find(path).GetComponent<T>();
-        }
-
-        private static string Text(string path)
-        {
-            return Get<Text>(path).text;
-        }
-
-        private static bool Shown(string path)
-        {
-            try
-            {
-                return Player.Commands.Find(path) != null;
-            }
-            catch (ArgumentException)
-            {
-                return false;
-            }
-        }
     }
 }
