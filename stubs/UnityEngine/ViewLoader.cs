@@ -182,7 +182,7 @@ namespace UnityEngine
                 try
                 {
                     if (key == "active") n.go.SetActive(bool.Parse(value));
-                    else if (!Set(n.go.m_Components, key, value) && !Set(new object[] { n.go }, key, value)) throw Error(file, n.line, "no component has a public member " + key);
+                    else if (!Set(n.go.m_Components, key, value, n, file) && !Set(new object[] { n.go }, key, value, n, file)) throw Error(file, n.line, "no component has a public member " + key);
                 }
                 catch (FormatException e)
                 {
@@ -191,20 +191,27 @@ namespace UnityEngine
             }
         }
 
-        static bool Set(IEnumerable targets, string key, string value)
+        static bool Set(IEnumerable targets, string key, string value, Node n, string file)
         {
+            object Value(Type t)
+            {
+                if (!IsSceneType(t)) return Convert(value, t);
+                Node match = FindDescendant(Root(n), value) ?? throw Error(file, n.line, key + ": no object named " + value);
+                return Resolve(match, t, file);
+            }
+
             foreach (object target in targets)
             {
                 foreach (PropertyInfo p in target.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
                 {
                     if (p.Name != key || p.SetMethod == null || !p.SetMethod.IsPublic) continue;
-                    p.SetValue(target, Convert(value, p.PropertyType));
+                    p.SetValue(target, Value(p.PropertyType));
                     return true;
                 }
                 FieldInfo f = target.GetType().GetField(key, BindingFlags.Public | BindingFlags.Instance);
                 if (f != null && !f.IsInitOnly)
                 {
-                    f.SetValue(target, Convert(value, f.FieldType));
+                    f.SetValue(target, Value(f.FieldType));
                     return true;
                 }
             }

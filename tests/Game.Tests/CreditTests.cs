@@ -254,6 +254,9 @@ namespace Game.Tests
             game.StepUntil(() => Local.PtCount() == 2600, "the doubled task reward");
             Assert.Contains("/mission/api/v1/multiply user_id=" + Local.userId + " mission_id=daily_buy5", game.output);
             Assert.Equal(2600, ServerUser(server, Local.userId).coin);
+            game.Click("CreditTaskPanel_Blue/m_ToggleAchieve");
+            game.Click("CreditTaskPanel_Blue/m_ToggleDaily");
+            Assert.Equal((true, false), (Obj("CreditTaskPanel_Blue", "m_GroupDaily").activeSelf, Obj("CreditTaskPanel_Blue", "m_GroupAchievement").activeSelf));
         }
 
         /// <summary>
@@ -431,9 +434,13 @@ namespace Game.Tests
             GameHarness game = Login(dir, server);
             game.Click(Named("MainPanel", "m_BtnPlayerInfo"));
             game.Click("MyInfoPanel/m_BtnWithdraw");
+            game.Click(WITHDRAW + "/m_ToggleGroup/Item1");
+            Assert.Equal("所需元宝 200000", Text(WITHDRAW + "/m_TxtNeed"));
+            Assert.Equal(new[] { false, true, false, false }, Obj(WITHDRAW, "m_ToggleGroup").GetComponentsInChildren<Toggle>().Select(t => t.isOn));
             game.Click(WITHDRAW + "/m_BtnWithdraw");
             Assert.Contains("FloatMessage: 元宝不足", game.output);
             Assert.Null(game.Panel<CreditWithdrawConfirmPanel>());
+            game.Click(WITHDRAW + "/m_ToggleGroup/Item0");
 
             lock (server.State)
             {
