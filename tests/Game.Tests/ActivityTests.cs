@@ -147,13 +147,15 @@ namespace Game.Tests
             Assert.Equal(0, data.GetDataByID(4).piece);
             Served(game, server, s => s.Users.Single().data.ContainsKey("server_store_key"), "the stored address");
 
-            // The next form reads the stored address back.
+            // The next form shows the stored address read back.
             data.GetDataByID(4).SetPiece(20);
             game.Click("WheelActivityRedeemPanel/m_BtnClose");
             game.Step(0.3f);
             game.Click(WHEEL + "m_BtnExchange");
-            Redeem(game, row);
-            game.StepUntil(() => DataClassHandler<CreditLocalData>.data.creditServerStoreData.m_Adress == "北京市海淀区", "the address read back");
+            game.Click(row + "3/m_Btn");
+            game.StepUntil(() => Shown(FORM + "m_InputAddress") && Get<InputField>(FORM + "m_InputAddress").text == "北京市海淀区", "the address read back");
+            Assert.Equal(("张三", "13800000000"), (Get<InputField>(FORM + "m_InputName").text, Get<InputField>(FORM + "m_InputPhone").text));
+            game.Click(FORM + "m_BtnOK");
             Served(game, server, s => s.Prizes.Values.Single(p => p.name == "运动双肩包").rest_claim_number == 8, "the second claim");
         }
 

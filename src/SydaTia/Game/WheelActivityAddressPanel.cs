@@ -40,7 +40,10 @@ namespace SydaTia.Game
         }
         private void UpdateInfo(int key, params object[] parm)
         {
-
+            CreditServerStoreData storeData = DataClassHandler<CreditLocalData>.data.creditServerStoreData;
+            m_InputName.text = storeData.m_Name;
+            m_InputPhone.text = storeData.m_Phone;
+            m_InputAddress.text = storeData.m_Adress;
         }
         /// <summary>
         /// Checks run in order: all three fields non-empty, then a local coin balance of at least
