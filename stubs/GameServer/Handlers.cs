@@ -62,7 +62,7 @@ namespace GameServer
 
         static object SubData(ServerState s, User u, MissionRecord r, int delta, int rest)
         {
-            return new { current_coin = u.coin, current_cash = s.Cash(u.coin), coin_delta = delta, cash_delta = (double)delta, rest_count = rest, record = Record(r) };
+            return new { current_coin = u.coin, current_cash = s.Cash(u.coin), coin_delta = delta, cash_delta = s.Cash(delta), rest_count = rest, record = Record(r) };
         }
 
         /// <summary>A sign-in code is exchanged only when it comes from the messaging app for the app this server is set up for.</summary>

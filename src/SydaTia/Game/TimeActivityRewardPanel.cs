@@ -57,7 +57,7 @@ namespace SydaTia.Game
             if (type == PropertyType.Coin)
             {
                 m_HttpData = (CreditHttpPortData.Mission_Submit.SubData)args[2];
-                m_RewardCount = (BigInteger)m_HttpData.cash_delta;
+                m_RewardCount = m_HttpData.coin_delta;
             }
             else
             {
