@@ -21,8 +21,6 @@ namespace Ixberex
 		protected override void OnPanelOpen(params object[] args)
 		{
 			OpenDependPanel<EngineUI>((int)EngineUI.MaskPanel);
-			// m_Reward is reset on each open and nothing here sets it higher, so the value shown
-			// is 0.
 			m_Reward = 0;
 			if (args != null && args.Length > 1)
 			{
@@ -34,6 +32,8 @@ namespace Ixberex
 					count = 1;
 				}
 				int arg2 = (int)count;
+				// The player's share of the pool.
+				m_Reward = arg1 / arg2;
 
 				m_TxtPt.text = arg1.ToString ();
 				m_TxtMan.text = arg2.ToString ();

@@ -562,7 +562,13 @@ namespace Game.Tests
             game.Click(HUB + "/m_BtnJackpot");
             Assert.NotNull(game.Panel<CreditJackpotPopPanel>());
             Assert.False(Local.taskData.isAttender);
-            game.Click("CreditJackpotPopPanel_Blue/m_BtnBack");
+            const string POP = "CreditJackpotPopPanel_Blue/";
+            int reward = int.Parse(Text(POP + "m_TxtReward"));
+            Assert.Equal(int.Parse(Text(POP + "m_TxtPt")) / int.Parse(Text(POP + "m_TxtMan")), reward);
+            Assert.True(reward > 0);
+            game.Click(POP + "m_BtnBack");
+            game.StepUntil(() => Local.PtCount() == 2000 + reward, "the jackpot prize");
+            Assert.Contains("mission_id=daily_bigbonus multiple=1 bonus=" + reward + " cost=0 -> code=0", game.output);
             game.Click(JACKPOT + "/m_BtnBack");
             game.Click(HUB + "/m_BtnJackpot");
             Assert.Null(game.Panel<CreditJackpotPopPanel>());
