@@ -23,6 +23,7 @@ namespace Ixberex
             m_BtnCopyCode.onClick.AddListener(OnClickCopyCode);
             m_BtnCopyLink.onClick.AddListener(OnClickCopyLink);
             m_BtnBack.onClick.AddListener(OnClickBack);
+            m_BtnShare.onClick.AddListener(OnClickShare);
 		}
 
 		protected override void OnPanelOpen(params object[] args)

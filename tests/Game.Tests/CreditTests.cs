@@ -25,6 +25,7 @@ namespace Game.Tests
         private const string COMMIT = "CreditWithdrawCommitPanel";
         private const string HUB = "CreditMainPanel_Blue";
         private const string JACKPOT = "CreditJackpotPanel_Blue";
+        private const string SHARED = "SignIn: share Merge Game 一起来合成宝刀，攒元宝提现，快来加入吧 https://ad.toutiao.com/advertiser_package/dl/YOUR_PACKAGE_ID";
 
         private static void Run(string body, string dir = null, GameServerHost server = null)
         {
@@ -367,6 +368,8 @@ namespace Game.Tests
             Assert.Equal("我的邀请码 :      " + Local.inviteCode, Text("CreditInvitationPanel/m_TxtCode"));
             game.Click("CreditInvitationPanel/m_BtnCopyCode");
             Assert.Contains("Clipboard: " + Local.inviteCode, game.output);
+            game.Click("CreditInvitationPanel/m_BtnShare");
+            Assert.Contains(SHARED, game.output);
         }
 
         private static void AddInvitee(GameServerHost server, string inviterId, int earned)
@@ -528,7 +531,7 @@ namespace Game.Tests
             game.StepUntil(() => Local.PtCount() == 2300 + amount, "the video bonus");
             Assert.Contains("mission_id=daily_videoreward multiple=1 bonus=0 cost=0 -> code=0", game.output);
             game.Click(HUB + "/m_BtnShare");
-            Assert.Contains("SignIn: share", game.output);
+            Assert.Contains(SHARED, game.output);
             Assert.True(Local.isShared);
             game.Click(HUB + "/m_BtnAchieve");
             Assert.Equal("累计购买100把宝刀", Text("CreditAchievementPanel_Blue/m_Scroll/m_Content/m_ItemBase(Clone)/m_TxtTitle"));

@@ -17,7 +17,7 @@ namespace SignIn
 
         public static void Share(string title, string desc, string url, Action<bool> onDone)
         {
-            Debug.Log("SignIn: share " + title + " " + url);
+            Debug.Log("SignIn: share " + title + " " + desc + " " + url);
             Engine.Post(() => onDone?.Invoke(true));
         }
     }
