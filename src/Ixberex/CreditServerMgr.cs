@@ -536,14 +536,15 @@ namespace Ixberex
             {
                 return;
             }
-			// The optional handler is never invoked. A response counts only when it is non-null
-			// and has code 0, and otherwise the local store data stays unchanged.
+			// A response counts only when it is non-null and has code 0, and otherwise the local
+			// store data stays unchanged; the optional handler gets every reply.
 			m_HttpHandler.RetrieveUserData(DataClassHandler<CreditLocalData>.data.userId, DataClassHandler<CreditLocalData>.data.creditServerStoreData.GetStoreKey(), data =>
 			{
 				if (data != null && data.code == 0)
 				{
 					DataClassHandler<CreditLocalData>.data.creditServerStoreData.UpdateInfo(data);
 				}
+				handler?.Invoke(data);
 			});
         }
         

@@ -301,8 +301,8 @@ namespace Game.Tests
             Key(game, KeyCode.F2);
             Key(game, KeyCode.F3);
             Key(game, KeyCode.F4);
-            game.StepUntil(() => game.output.Contains("Error:   测试奖品") && game.output.Contains("Error:   2\n"), "the prize replies");
-            Assert.Contains("retrieve_data user_id=" + DataClassHandler<CreditLocalData>.data.userId + " key=server_store_key -> code=0", game.output);
+            string stored = "Error: data  = 0\nError: data  = 操作成功\nError: data  = server_store_key\nError: data  = \n";
+            game.StepUntil(() => game.output.Contains(stored) && game.output.Contains("Error:   测试奖品") && game.output.Contains("Error:   2\n"), "the replies");
             BigInteger gas = PlayerInfoMgr.GetGasCount();
             Key(game, KeyCode.F5);
             Assert.Equal(gas + new BigInteger("1000000000000000000000"), PlayerInfoMgr.GetGasCount());
