@@ -478,14 +478,14 @@ namespace Game.Tests
 
         private static void BindBody(string dir, GameServerHost server)
         {
-            GameHarness game = Login(dir, server);
+            GameHarness game = Login(dir, server, "bind-device");
             game.Click(Named("MainPanel", "m_BtnPlayerInfo"));
             game.Click("MyInfoPanel/m_BtnWithdraw");
             game.Click(WITHDRAW + "/m_BtnBind");
             game.StepUntil(() => Obj(WITHDRAW, "m_TxtWechat").activeSelf && Text(WITHDRAW + "/m_TxtWechat") == "微信用户" + Local.userId, "the bound profile");
-            Assert.Contains("/app_login/api/v1/bind user_id=" + Local.userId + " bind_code=wxcode-1 -> code=0", game.output);
-            Assert.Equal("openid-1", ServerUser(server, Local.userId).wechatOpenid);
-            Assert.Equal("openid-1", Local.wechatId);
+            Assert.Contains("/app_login/api/v1/bind user_id=" + Local.userId + " bind_code=wxcode-bind-device -> code=0", game.output);
+            Assert.Equal("openid-bind-device", ServerUser(server, Local.userId).wechatOpenid);
+            Assert.Equal("openid-bind-device", Local.wechatId);
             Assert.False(Obj(WITHDRAW, "m_InputWechat").activeSelf);
         }
 

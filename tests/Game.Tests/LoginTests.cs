@@ -106,7 +106,7 @@ namespace Game.Tests
             game.Click("CreditLoginPanel/m_BtnLogin");
             WaitForBoard(game);
             User user = OnlyUser(server);
-            Assert.Contains("/app_login/api/v1/register_by_sns device_id=standin-android-0001 bind_code=wxcode-1 -> code=0", game.output);
+            Assert.Contains("/app_login/api/v1/register_by_sns device_id=standin-android-0001 bind_code=wxcode-standin-android-0001 -> code=0", game.output);
             Assert.DoesNotContain("/api/v1/register device_id", game.output);
             Assert.Equal("wx-stand-in-app", user.wechatAppid);
             Assert.Equal(user.wechatOpenid, Local.wechatId);
@@ -133,7 +133,7 @@ namespace Game.Tests
             WaitForBoard(game);
             User user = OnlyUser(server);
             string log = game.output;
-            int refused = log.IndexOf("/app_login/api/v1/register_by_sns device_id=standin-android-0001 bind_code=wxcode-1 -> code=2");
+            int refused = log.IndexOf("/app_login/api/v1/register_by_sns device_id=standin-android-0001 bind_code=wxcode-standin-android-0001 -> code=2");
             Assert.True(refused >= 0 && refused < log.IndexOf("FloatMessage: 微信绑定失败"), game.Tail());
             Assert.True(refused < log.IndexOf("/api/v1/register device_id=standin-android-0001 -> code=0"), game.Tail());
             Assert.Equal("", user.wechatOpenid);

@@ -1,4 +1,4 @@
-// Stand-in of the messaging app's sign-in and share SDK (an outside service): every login succeeds with a fresh code.
+// Stand-in of the messaging app's sign-in and share SDK (an outside service): every login succeeds with a code that stands for the device's own account.
 using System;
 using UnityEngine;
 
@@ -6,11 +6,9 @@ namespace SignIn
 {
     public static class WeChatSdk
     {
-        static int s_Codes;
-
         public static void Login(string appId, Action<string> onSuccess, Action<string> onFailed, Action<string> onCancel)
         {
-            string code = "wxcode-" + ++s_Codes;
+            string code = "wxcode-" + Engine.settings.androidId;
             Debug.Log("SignIn: login code " + code);
             Engine.Post(() => onSuccess?.Invoke(code));
         }
