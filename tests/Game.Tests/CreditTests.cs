@@ -352,19 +352,20 @@ namespace Game.Tests
             Player.Commands.Type("CreditGetInvitationPanel/m_InputCode", inviter.invitationCode);
             game.Click("CreditGetInvitationPanel/m_BtnConfirm");
             game.StepUntil(() => game.Panel<CreditGetInvitationPanel>() == null, "the bind");
-            Assert.Contains("FloatMessage: 成功受邀,奖励3000元宝", game.output);
-            Assert.Equal("5000", Text("MyInfoPanel/m_TxtCoins"));
-            Assert.Equal(5000, ServerUser(server, "100001").coin);
+            Assert.Contains("FloatMessage: 成功受邀,奖励2000元宝", game.output);
+            Assert.Equal("4000", Text("MyInfoPanel/m_TxtCoins"));
+            Assert.Equal(4000, ServerUser(server, "100001").coin);
             Assert.Equal("100001", ServerUser(server, Local.userId).inviterId);
         }
 
         private static void InviterRecordsBody(string dir, GameServerHost server)
         {
             GameHarness game = new GameHarness(dir, new Uri(server.BaseUrl).Port);
-            game.StepUntil(() => game.Panel<MainPanel>() != null && Local.PtCount() == 5000, "the inviter's award");
+            game.StepUntil(() => game.Panel<MainPanel>() != null && Local.PtCount() == 4000, "the inviter's award");
             game.Click(Named("MainPanel", "m_BtnPlayerInfo"));
             game.Click("MyInfoPanel/m_BtnShare");
             game.StepUntil(() => Text("CreditInvitationPanel/m_TxtStatus") == "已邀请人数 : 1人", "the invite records");
+            Assert.Equal("获得奖励 : 2000", Text("CreditInvitationPanel/m_TxtReward"));
             Assert.Equal("我的邀请码 :      " + Local.inviteCode, Text("CreditInvitationPanel/m_TxtCode"));
             game.Click("CreditInvitationPanel/m_BtnCopyCode");
             Assert.Contains("Clipboard: " + Local.inviteCode, game.output);
