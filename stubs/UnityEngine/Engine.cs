@@ -22,12 +22,14 @@ namespace UnityEngine
 
         public static EngineSettings settings { get; private set; } = new EngineSettings();
         public static bool quitRequested { get; private set; }
+        // A paused application runs no frames: timers and coroutines stand still until it resumes.
+        public static bool paused { get; private set; }
         public static event Action onFrame;
 
         public static void Setup(EngineSettings s)
         {
             settings = s;
-            quitRequested = false;
+            quitRequested = paused = false;
             while (s_Posted.TryDequeue(out _)) { }
             Lifecycle.Reset();
             CoroutineRunner.Reset();
@@ -39,6 +41,7 @@ namespace UnityEngine
 
         public static void Step(float dt)
         {
+            if (paused) return;
             Time.Advance(dt);
             for (int n = s_Posted.Count; n > 0 && s_Posted.TryDequeue(out Action a); n--)
             {
@@ -55,7 +58,13 @@ namespace UnityEngine
         }
 
         public static void Post(Action a) => s_Posted.Enqueue(a);
-        public static void SendPause(bool paused) => Lifecycle.Broadcast("OnApplicationPause", paused);
+
+        public static void SendPause(bool pause)
+        {
+            paused = pause;
+            Lifecycle.Broadcast("OnApplicationPause", pause);
+        }
+
         public static void SendFocus(bool focus) => Lifecycle.Broadcast("OnApplicationFocus", focus);
 
         public static void SendQuit()

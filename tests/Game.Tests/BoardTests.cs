@@ -192,10 +192,12 @@ namespace Game.Tests
             Assert.Null(game.Panel<OfflinePanel>());
             Assert.Equal(gas + new BigInteger(reward.Substring(1, 3)), PlayerInfoMgr.GetGasCount());
 
-            // Back from a pause of ten hours: six hours are paid, doubled after the ad.
+            // Back from a pause of ten hours: six hours are paid, doubled after the ad. A paused
+            // application runs no frames, so its play-time timer does not stamp over the pause.
             SyncIncome(game);
             DataClassHandler<GameInfoData>.data.lastPlayTimeString = (long.Parse(CustomExtensions.GetTimeStamp()) - 36000000).ToString();
             Player.Commands.Pause();
+            game.Step(61f);
             Player.Commands.Resume();
             game.Step(0.1f);
             Assert.NotNull(game.Panel<OfflinePanel>());
