@@ -288,6 +288,10 @@ namespace Game.Tests
             Assert.NotNull(game.Panel<CreditInvitationPanel>());
             game.Click("MyInfoPanel/m_BtnGetInvite");
             Assert.NotNull(game.Panel<CreditGetInvitationPanel>());
+            Engine.PressKey(KeyCode.Escape);
+            game.Step(0.3f);
+            Assert.Null(game.Panel<CreditGetInvitationPanel>());
+            Assert.NotNull(game.Panel<MyInfoPanel>());
             game.Click("MyInfoPanel/m_BtnSetting");
             Assert.Equal("SettingPanel", game.TopPanel());
         }
