@@ -504,20 +504,18 @@ namespace Game.Tests
             Assert.Equal("用户" + Local.userId, Text(HUB + "/m_TxtName"));
 
             game.Click(HUB + "/m_BtnWheel");
-            MissionRecord prize = null;
-            for (int spin = 1; prize == null; spin++)
+            // A seed whose first spin stops on a prize.
+            int amount = 0, seed = -1;
+            while (amount == 0)
             {
-                game.Click("CreditWheelPanel_Blue/m_BtnWheel");
-                Assert.Equal((10 - spin).ToString(), Text("CreditWheelPanel_Blue/m_BtnWheel/m_TxtWheelCount"));
-                game.Step(5f);
-                lock (server.State)
-                {
-                    prize = server.State.FindUser(Local.userId).records.Find(r => r.missionId == "daily_roulette");
-                }
+                RandomHelper.seed = ++seed;
+                amount = TDCreditWheelTable.dataList[TSingleton<CreditWheelMgr>.S.GetRandomTarId()].amount;
             }
-            int amount = prize.bonus;
-            Assert.Contains(amount, TDCreditWheelTable.dataList.Select(r => r.amount));
+            RandomHelper.seed = seed;
+            game.Click("CreditWheelPanel_Blue/m_BtnWheel");
+            Assert.Equal("9", Text("CreditWheelPanel_Blue/m_BtnWheel/m_TxtWheelCount"));
             game.StepUntil(() => Local.PtCount() == 2000 + amount, "the wheel prize");
+            Assert.Contains("mission_id=daily_roulette multiple=1 bonus=" + amount + " cost=0 -> code=0", game.output);
             game.Click("CreditWheelPanel_Blue/m_BtnBack");
 
             game.Click(HUB + "/m_BtnJackpot");
