@@ -1,5 +1,10 @@
-// Stand-in of the Unity engine's Application: answers from the host's EngineSettings.
+// Stand-in of the Unity engine's Application: answers from the host's EngineSettings and checks the build.
 using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Loader;
+using System.Security.Cryptography;
 
 namespace UnityEngine
 {
@@ -11,7 +16,7 @@ namespace UnityEngine
         public static string persistentDataPath => Engine.settings.persistentDataPath;
         public static RuntimePlatform platform => RuntimePlatform.Android;
         public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static bool genuine => true;
+        public static bool genuine => IsGameAssemblyAsBuilt();
         public static bool genuineCheckAvailable => true;
         public static bool isPlaying => true;
         public static bool isEditor => false;
@@ -21,5 +26,16 @@ namespace UnityEngine
 
         public static void OpenURL(string url) => Console.Out.WriteLine("OpenURL " + url);
         public static void Quit() => Engine.SendQuit();
+
+        // The engine's check of its build: the loaded game assembly (the scripts, "Game") must match
+        // the hash that its build recorded beside it.
+        static bool IsGameAssemblyAsBuilt()
+        {
+            Assembly game = AssemblyLoadContext.GetLoadContext(typeof(Application).Assembly).Assemblies.FirstOrDefault(a => a.GetName().Name == "Game");
+            string record = game?.Location + ".sha256";
+            if (game == null || game.Location == "" || !File.Exists(record)) return false;
+            string hash = Convert.ToHexString(SHA256.HashData(File.ReadAllBytes(game.Location)));
+            return string.Equals(hash, File.ReadAllText(record).Trim(), StringComparison.OrdinalIgnoreCase);
+        }
     }
 }

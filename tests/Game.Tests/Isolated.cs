@@ -13,14 +13,22 @@ namespace Game.Tests
     /// </summary>
     public static class Isolated
     {
-        private static readonly string[] s_Own = { "Game", "UnityEngine", "Plugins", "Player", "LitJSON", "Game.Tests" };
+        public static readonly string[] own = { "Game", "UnityEngine", "Plugins", "Player", "LitJSON", "Game.Tests" };
 
         public static void Run(Type type, string methodName, params object[] args)
         {
-            GameLoadContext context = new GameLoadContext();
+            RunIn(AppContext.BaseDirectory, type, methodName, args);
+        }
+
+        /// <summary>
+        /// The same, with the own assemblies loaded from another folder.
+        /// </summary>
+        public static void RunIn(string folder, Type type, string methodName, params object[] args)
+        {
+            GameLoadContext context = new GameLoadContext(folder);
             try
             {
-                Assembly tests = context.LoadFromAssemblyPath(typeof(Isolated).Assembly.Location);
+                Assembly tests = context.LoadFromAssemblyPath(Path.Combine(folder, "Game.Tests.dll"));
                 MethodInfo body = tests.GetType(type.FullName).GetMethod(methodName, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
                 body.Invoke(null, args);
             }
@@ -36,17 +44,20 @@ namespace Game.Tests
 
         private class GameLoadContext : AssemblyLoadContext
         {
-            public GameLoadContext() : base(true)
+            private readonly string m_Folder;
+
+            public GameLoadContext(string folder) : base(true)
             {
+                m_Folder = folder;
             }
 
             protected override Assembly Load(AssemblyName name)
             {
-                if (Array.IndexOf(s_Own, name.Name) < 0)
+                if (Array.IndexOf(own, name.Name) < 0)
                 {
                     return null;
                 }
-                return LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, name.Name + ".dll"));
+                return LoadFromAssemblyPath(Path.Combine(m_Folder, name.Name + ".dll"));
             }
         }
     }

@@ -1,5 +1,8 @@
+using System;
+using System.IO;
 using Ixberex;
 using SydaTia.Game;
+using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -48,6 +51,27 @@ namespace Game.Tests
             string dir = GameHarness.NewDataDir();
             Isolated.Run(typeof(StartTests), nameof(FirstRunBody), dir);
             Isolated.Run(typeof(StartTests), nameof(SecondRunBody), dir);
+        }
+
+        [Fact]
+        public void AGameAssemblyChangedAfterItsBuildIsNotGenuineAndQuits()
+        {
+            string folder = GameHarness.NewDataDir();
+            foreach (string name in Isolated.own)
+            {
+                File.Copy(Path.Combine(AppContext.BaseDirectory, name + ".dll"), Path.Combine(folder, name + ".dll"));
+            }
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "Game.dll.sha256"), Path.Combine(folder, "Game.dll.sha256"));
+            File.AppendAllText(Path.Combine(folder, "Game.dll"), "\0");
+            Isolated.RunIn(folder, typeof(StartTests), nameof(NotGenuineBody), GameHarness.NewDataDir());
+        }
+
+        private static void NotGenuineBody(string dir)
+        {
+            GameHarness game = new GameHarness(dir);
+            game.StepUntil(() => Engine.quitRequested, "the quit");
+            Assert.Contains("Error: SecurityMgr: the application is not genuine", game.output);
+            Assert.DoesNotContain("ExecuteNode:LoginNode", game.output);
         }
 
         private static void SecondRunBody(string dir)
