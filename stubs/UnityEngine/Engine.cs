@@ -1,4 +1,4 @@
-// Stand-in of the Unity engine's player loop: the host API that the Player and the tests drive (Contract 1).
+// Stand-in of the Unity engine's player loop: the host API that the Player and the tests drive.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

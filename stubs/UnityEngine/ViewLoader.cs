@@ -1,4 +1,4 @@
-// Stand-in of the Unity engine's prefab deserializer: builds a view asset from the plain-text view format (Contract 2).
+// Stand-in of the Unity engine's prefab deserializer: builds a view asset from the plain-text view format.
 using System;
 using System.Collections;
 using System.Collections.Generic;

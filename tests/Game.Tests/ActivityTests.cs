@@ -15,7 +15,7 @@ using static Game.Tests.GameHarness;
 namespace Game.Tests
 {
     /// <summary>
-    /// Issue 7 (J29 to J31): the wheel activity, part-time work and the time activity, and their rules.
+    /// The wheel activity, part-time work and the time activity, and their rules.
     /// </summary>
     public class ActivityTests
     {

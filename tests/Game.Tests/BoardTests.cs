@@ -14,7 +14,7 @@ using static Game.Tests.GameHarness;
 namespace Game.Tests
 {
     /// <summary>
-    /// The board (J9 to J16): buy, drag, recycle, income, offline income, save and restore, sound and
+    /// The board: buy, drag, recycle, income, offline income, save and restore, sound and
     /// back key, debug keys, with the rules they rest on.
     /// </summary>
     public class BoardTests

@@ -12,7 +12,7 @@ using static Game.Tests.GameHarness;
 namespace Game.Tests
 {
     /// <summary>
-    /// Issue 6: daily sign-in, tasks and achievements, invitation, withdraw, the WeChat bind and the
+    /// Daily sign-in, tasks and achievements, invitation, withdraw, the WeChat bind and the
     /// credit hub, driven through their panels against the server stand-in (its assembly is shared,
     /// so the bodies get the server itself).
     /// </summary>
@@ -94,7 +94,7 @@ namespace Game.Tests
             game.StepUntil(() => game.Panel<GetPropertyPanel>() == null, "the reward popup to close");
         }
 
-        // J23
+        // The daily sign-in.
         [Fact]
         public void SignInRewardsMarksTheDayAndTakesTheExtraSignByAd()
         {
@@ -226,7 +226,7 @@ namespace Game.Tests
             Assert.Contains("mission_id=sign_1 multiple=1 bonus=0 cost=0 -> code=0", game.output);
         }
 
-        // J24
+        // Daily tasks and achievements.
         [Fact]
         public void ATaskCompletedByPlayIsClaimedOnceAndDoubled()
         {
@@ -314,7 +314,7 @@ namespace Game.Tests
             Assert.Equal(3800, ServerUser(server, Local.userId).coin);
         }
 
-        // J25
+        // The invitation.
         [Fact]
         public void AFriendsInvitationCodeIsBoundAndShown()
         {
@@ -383,7 +383,7 @@ namespace Game.Tests
             }
         }
 
-        // J26
+        // The withdraw.
         [Fact]
         public void AWithdrawPassesTheInviteCheckAndTheFormAndLowersTheBalance()
         {
@@ -470,7 +470,7 @@ namespace Game.Tests
             Assert.Null(game.Panel<CreditWithdrawCommitPanel>());
         }
 
-        // J27
+        // The WeChat bind from the withdraw panel.
         [Fact]
         public void WeChatIsBoundFromTheWithdrawPanel()
         {
@@ -490,7 +490,7 @@ namespace Game.Tests
             Assert.False(Obj(WITHDRAW, "m_InputWechat").activeSelf);
         }
 
-        // J28
+        // The credit hub.
         [Fact]
         public void TheHubSpinsTheWheelJoinsTheJackpotPaysTheVideoAndShares()
         {

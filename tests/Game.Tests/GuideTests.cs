@@ -12,7 +12,7 @@ using static Game.Tests.GameHarness;
 namespace Game.Tests
 {
     /// <summary>
-    /// The first-run tutorial (J32) through the real GuideModule and the guide tables, and the rules
+    /// The first-run tutorial through the real GuideModule and the guide tables, and the rules
     /// it rests on: step order, saved progress, a guide whose trigger is not ready.
     /// </summary>
     public class GuideTests

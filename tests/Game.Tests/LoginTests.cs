@@ -12,7 +12,7 @@ using static Game.Tests.GameHarness;
 namespace Game.Tests
 {
     /// <summary>
-    /// Issue 3: guest and WeChat login, the returning player, remote config, settings and my info,
+    /// Guest and WeChat login, the returning player, remote config, settings and my info,
     /// with the server stand-in in-process; the bodies get the server itself (its assembly is shared).
     /// </summary>
     public class LoginTests
@@ -62,7 +62,7 @@ namespace Game.Tests
             game.StepUntil(() => game.Panel<MainPanel>() != null && !string.IsNullOrEmpty(Local.userId), "the board");
         }
 
-        // J3
+        // The guest login.
         [Fact]
         public void GuestLoginNeedsTheToggleRegistersAndOpensTheBoard()
         {
@@ -91,7 +91,7 @@ namespace Game.Tests
             Assert.Contains("\"userId\":\"" + user.id + "\"", PlayerPrefs.GetString("CreditLocalData"));
         }
 
-        // J4
+        // The WeChat login.
         [Fact]
         public void WeChatLoginRegistersBySns()
         {
@@ -141,7 +141,7 @@ namespace Game.Tests
             Assert.StartsWith("游客", Local.nickname);
         }
 
-        // J5
+        // The returning player.
         [Fact]
         public void ARestartSkipsTheLoginAndFetchesTheProfile()
         {
@@ -181,7 +181,7 @@ namespace Game.Tests
             Assert.InRange(TSingleton<HttpTime>.S.SUtcTimeStamps - DateTimeOffset.UtcNow.AddHours(3).ToUnixTimeSeconds(), -30, 30);
         }
 
-        // J6
+        // The remote config.
         [Fact]
         public void RemoteConfigIsFetchedAndApplied()
         {
@@ -218,7 +218,7 @@ namespace Game.Tests
             Assert.True(conf.withdrawHandler.hasWithdraw);
         }
 
-        // J7
+        // The settings.
         [Fact]
         public void SettingsShowTheVersionOpenTheLinksAndStoreTheLogoutRequest()
         {
@@ -260,7 +260,7 @@ namespace Game.Tests
             Assert.Null(game.Panel<SettingPanel>());
         }
 
-        // J8
+        // My info.
         [Fact]
         public void MyInfoShowsTheServerProfileAndCopiesTheCode()
         {

@@ -14,7 +14,7 @@ using static Game.Tests.GameHarness;
 namespace Game.Tests
 {
     /// <summary>
-    /// Issue 5 (J17 to J22): the reward popup and its double, drop coins, shop, boost, draw and rules,
+    /// The reward popup and its double, drop coins, shop, boost, draw and rules,
     /// with the rules they rest on.
     /// </summary>
     public class RewardTests
