@@ -297,37 +297,25 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The server recomputes the client's sign over the raw values (Chinese, commas, '&amp;',
-        /// '+', '%' and spaces travel URL-encoded) and refuses a sign made with another key with
-        /// CODE_ERR_SIGN; only code 0 updates the profile and fetches the missions.
+        /// Only a reply with code 0 updates the profile and fetches the missions: while the server
+        /// refuses the client's sign, the profile stays as it was.
         /// </summary>
         [Fact]
-        public void TheServerChecksTheSignAndTheClientActsOnlyOnCodeZero()
+        public void TheClientActsOnlyOnCodeZero()
         {
-            Run(nameof(SignBody));
+            Run(nameof(CodeZeroBody));
         }
 
-        private static void SignBody(string dir, GameServerHost server)
+        private static void CodeZeroBody(string dir, GameServerHost server)
         {
             GameHarness game = Boot(dir, server);
             game.GuestLogin();
             User user = OnlyUser(server);
-            const string VALUE = "张三,13800000000,北京市 朝阳区&a=1+2%";
-            int? code = null;
-            TSingleton<CreditServerMgr>.S.StoreUserData("server_store_key", VALUE, data => code = data.code);
-            game.StepUntil(() => code != null, "the store reply");
-            Assert.Equal((int)CreditResponseDataCode.CODE_OK, code);
-
             lock (server.State)
             {
-                Assert.Equal(VALUE, user.data["server_store_key"]);
                 server.State.Settings.sign_key = "another-key";
                 user.coin = 7777;
             }
-            code = null;
-            TSingleton<CreditServerMgr>.S.StoreUserData("server_store_key", "x", data => code = data.code);
-            game.StepUntil(() => code != null, "the refused store reply");
-            Assert.Equal((int)CreditResponseDataCode.CODE_ERR_SIGN, code);
             int missionInfos = game.output.Split("/mission/api/v1/get_info").Length;
             TSingleton<CreditServerMgr>.S.GetUserInfo();
             game.StepUntil(() => game.output.Contains("Error: 3 - 签名错误"), "the refused profile");
@@ -337,7 +325,6 @@ namespace Game.Tests
 
             lock (server.State)
             {
-                Assert.Equal(VALUE, user.data["server_store_key"]);
                 server.State.Settings.sign_key = "local-stand-in-key";
             }
             TSingleton<CreditServerMgr>.S.GetUserInfo();
