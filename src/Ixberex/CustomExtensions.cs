@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Reflection;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
@@ -23,12 +24,21 @@ namespace Ixberex
         }
 
         /// <summary>
-        /// A new instance of the class named typeName (full name, or a name in T's namespace)
-        /// from T's assembly; null when there is none.
+        /// A class of the game by its name: a full name, or a name in SydaTia.Game or Ixberex.
+        /// </summary>
+        public static Type FindType(string name)
+        {
+            Assembly asm = typeof(CustomExtensions).Assembly;
+            return asm.GetType(name) ?? asm.GetType("SydaTia.Game." + name) ?? asm.GetType("Ixberex." + name);
+        }
+
+        /// <summary>
+        /// A new instance of the game's class named typeName (see FindType); null when there is
+        /// none or it is no T.
         /// </summary>
         public static T CreateHandler<T>(string typeName) where T : class
         {
-            Type type = typeof(T).Assembly.GetType(typeName) ?? typeof(T).Assembly.GetType(typeof(T).Namespace + "." + typeName);
+            Type type = FindType(typeName);
             return type == null ? null : Activator.CreateInstance(type) as T;
         }
 

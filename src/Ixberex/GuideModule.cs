@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 
 namespace Ixberex
@@ -19,7 +18,6 @@ namespace Ixberex
         private const string KEY_FINISH = "guide_finish";
         private const string KEY_STEP = "guide_step";
 
-        private static Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
 
         private List<TDGuide> m_WaitGuides = new List<TDGuide>();
         private Dictionary<int, List<ITrigger>> m_Triggers = new Dictionary<int, List<ITrigger>>();
@@ -44,22 +42,6 @@ namespace Ixberex
                 }
             }
             return true;
-        }
-
-        /// <summary>
-        /// A class of the game by its name, looked up in SydaTia.Game, then Ixberex, then as a full name.
-        /// </summary>
-        public static Type FindType(string name)
-        {
-            Type type;
-            if (s_Types.TryGetValue(name, out type))
-            {
-                return type;
-            }
-            Assembly asm = typeof(GuideModule).Assembly;
-            type = asm.GetType("SydaTia.Game." + name) ?? asm.GetType("Ixberex." + name) ?? asm.GetType(name);
-            s_Types[name] = type;
-            return type;
         }
 
         protected override void OnComAwake()
@@ -285,7 +267,7 @@ namespace Ixberex
             int pos = text.IndexOf(':');
             if (pos > 0)
             {
-                Type type = FindType(text.Substring(0, pos) + "Finder");
+                Type type = CustomExtensions.FindType(text.Substring(0, pos) + "Finder");
                 if (type != null && typeof(IUINodeFinder).IsAssignableFrom(type))
                 {
                     return Activator.CreateInstance(type, text.Substring(pos + 1));
@@ -296,7 +278,7 @@ namespace Ixberex
 
         private static T Create<T>(string name) where T : class
         {
-            Type type = FindType(name);
+            Type type = CustomExtensions.FindType(name);
             if (type == null || type.IsAbstract || !typeof(T).IsAssignableFrom(type))
             {
                 Log.e("Guide: no " + typeof(T).Name + " named " + name);

@@ -21,7 +21,7 @@ namespace Ixberex
             }
             string name = pv[0].ToString();
             int pos = name.LastIndexOf('.');
-            Type type = pos > 0 ? GuideModule.FindType(name.Substring(0, pos)) : null;
+            Type type = pos > 0 ? CustomExtensions.FindType(name.Substring(0, pos)) : null;
             if (type == null || !type.IsEnum)
             {
                 Log.e("OpenPanelCommand: unknown panel " + name);

@@ -56,7 +56,7 @@ namespace Ixberex
 
         public void OpenTopPanel<T>(T uiID, Action<AbstractPanel> listener = null, params object[] parms) where T : IConvertible
         {
-            Open(uiID.ToInt32(null), -1, -1, listener, parms);
+            OpenPanel(uiID, listener, parms);
         }
 
         public void OpenDependPanel(AbstractPanel owner, int uiID, int sortIndex)

@@ -85,10 +85,10 @@ namespace SydaTia.Game
             {
                 CloseSelfPanel();
                 WheelActivityData wheelData = ActivityDataMgr.GetWheelActivityData();
-                wheelData.AddItem(TDWheelActivityRewardTable.GetData(m_RewardID).pieceID, 1);
+                TDWheelActivityReward confData = TDWheelActivityRewardTable.GetData(m_RewardID);
+                wheelData.AddItem(confData.pieceID, 1);
                 wheelData.AddRedeemItemData(m_RewardID, CustomExtensions.GetTimeStamp());
                 DataAnalysisMgr.S.CustomEvent("activity_fragment_video", "");
-                TDWheelActivityReward confData = TDWheelActivityRewardTable.GetData(m_RewardID);
                 string isCommit = ActivityDataMgr.GetWheelActivityData().GetRemoteReward(confData.id);
                 // The server is told only when this fragment makes the count exactly equal
                 // pieceNum, so it is reported once per completed set.
