@@ -106,6 +106,9 @@ namespace Ixberex
         public const string WXID_TEMP_SAVE_KEY = "wxid_temp_save_key";
 
         public const string SIGN_DAY_KEY = "Creditest_StartDate";
+
+        // The invitation link: copied by the invitation panel and shared with the slogan.
+        public const string INVITE_LINK = "https://ad.toutiao.com/advertiser_package/dl/YOUR_PACKAGE_ID";
         public const string EVT_SHARE = "Credit_Share";
 
         public const string GAS_DURATION = "GAS_DURATION";

@@ -48,7 +48,7 @@ namespace Ixberex
         {
 			TMonoSingleton<AudioMgr>.S.PlaySound (TDConstTable.QueryString<ConstType>((int)ConstType.SOUND_DEFAULT_BUTTON));
             TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("copy_invite_link", "invite_panel");
-            UniClipboard.SetText("https://ad.toutiao.com/advertiser_package/dl/YOUR_PACKAGE_ID");
+            UniClipboard.SetText(CreditDefine.INVITE_LINK);
         }
 
         private void OnClickCopyCode()

@@ -18,7 +18,6 @@ namespace Ixberex
         private const string KEY_FINISH = "guide_finish";
         private const string KEY_STEP = "guide_step";
 
-
         private List<TDGuide> m_WaitGuides = new List<TDGuide>();
         private Dictionary<int, List<ITrigger>> m_Triggers = new Dictionary<int, List<ITrigger>>();
         private HashSet<ITrigger> m_ReadyTriggers = new HashSet<ITrigger>();

@@ -59,7 +59,7 @@ namespace SydaTia.Game
             TSingleton<WeShareMgr>.S.Init();
 
             TMonoSingleton<CreditMgr>.S.InitInfo();
-            TMonoSingleton<CreditMgr>.S.SetShareSlogan(Application.productName, TDCreditLanguageTable.GetFormat("share_text"), "https://ad.toutiao.com/advertiser_package/dl/YOUR_PACKAGE_ID");
+            TMonoSingleton<CreditMgr>.S.SetShareSlogan(Application.productName, TDCreditLanguageTable.GetFormat("share_text"), CreditDefine.INVITE_LINK);
             TMonoSingleton<DataAnalysisMgr>.S.AddIgnoreEvent("AppsflyerDataAdapter", new List<string>() { "merge_new_pig", "pig_click_buy" });
 
             /// <summary> 一定要优先加载数据，防止数据赋值为默认值 </summary>
