@@ -218,6 +218,8 @@ namespace Ixberex
 
 		string GetVersionCode()
 		{
+			// Only Android has the package's versionCode; elsewhere the engine's version stands for it.
+			if (Application.platform != RuntimePlatform.Android) return Application.version;
 			AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			return UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity").
 				Call<AndroidJavaObject>("getPackageManager").
@@ -702,8 +704,8 @@ namespace Ixberex
 							callback?.Invoke(data);
 						}
 
-						Log.w(data.data.device_id);
-						Log.w(data.data.id);
+						Log.w(data?.data?.device_id);
+						Log.w(data?.data?.id);
 					}
 					else
 					{

@@ -54,11 +54,12 @@ namespace Ixberex
                 int yOffset = Mathf.Abs((int)m_FakeAdView.GetComponent<RectTransform>().anchoredPosition.y);
                 // The fake view is offset downward by the absolute value of its own anchored Y, so
                 // a rect at y = -120 shows the ad 120 units from the top.
+                m_CurView = m_FakeAdView;
                 m_FakeAdView.ShowAd(0, yOffset, AdPosition.Top);
             }
             else
             {
-                // Only the real view is tracked, so closing or clicking hides the real ad only.
+                // The shown view is tracked, so closing or clicking hides that ad.
                 m_CurView = m_AdView;
                 m_AdView.ShowAd(0, 0, AdPosition.Center);
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace Ixberex
 {
@@ -11,7 +12,7 @@ namespace Ixberex
 		{
 			if(string.IsNullOrEmpty(strFirstStartTime))
 			{
-				strFirstStartTime = DateTime.Now.ToLongDateString ();
+				strFirstStartTime = DateTime.Now.ToString ("D", CultureInfo.InvariantCulture);
 			}
 		}
 
@@ -23,16 +24,21 @@ namespace Ixberex
 			// the new start date.
 			if(signId >= 7 && !isGetDaily())
 			{
-				strFirstStartTime = DateTime.Now.ToLongDateString ();
+				strFirstStartTime = DateTime.Now.ToString ("D", CultureInfo.InvariantCulture);
 				signId = 0;
+				passDay = -1;
 			}
 		}
 
 		public int GetPassDay()
 		{
-			// The date is stored in the long-date form of the current culture, so a culture change
-			// can make this parse fail.
-			DateTime m_LastLoginTime = DateTime.Parse (strFirstStartTime);
+			// The date is stored in the invariant long-date form, so a culture change does not break
+			// this parse; a date saved earlier in the current culture's form is read in that form.
+			DateTime m_LastLoginTime;
+			if (!DateTime.TryParse (strFirstStartTime, CultureInfo.InvariantCulture, DateTimeStyles.None, out m_LastLoginTime))
+			{
+				m_LastLoginTime = DateTime.Parse (strFirstStartTime);
+			}
 			DateTime m_CurTime = DateTime.Now;
 			TimeSpan m_TimeSub = m_CurTime - m_LastLoginTime;
 			return m_TimeSub.Days;

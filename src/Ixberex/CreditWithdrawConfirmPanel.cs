@@ -73,9 +73,9 @@ namespace Ixberex
                 m_TxtInvited.text = string.Format("已邀请好友：{0}人", data.total);
                 m_TxtOK.text = string.Format("达标人数：{0}人", data.valid);
 
-                // Needs at least one invite and every invited friend valid, e.g. 3 total and 3
-                // valid passes, 3 total and 2 valid does not.
-                if (data.valid> 0 && data.total > 0 && data.valid >= data.total)
+                // Needs the rule's number of valid friends and every invited friend valid, e.g.
+                // 3 total and 3 valid passes a rule of 3, 3 total and 2 valid does not.
+                if (data.valid >= TSingleton<CreditRemoteConfMgr>.S.invitationHandler.inviteCountNeed && data.total > 0 && data.valid >= data.total)
                 {
                     m_TxtButton.text = "立即提现";
                     m_CanWithdraw = true;

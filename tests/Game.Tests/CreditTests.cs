@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.Linq;
+using System.Text.Json;
 using GameServer;
 using Ixberex;
 using SydaTia.Game;
@@ -167,17 +169,27 @@ namespace Game.Tests
 
         /// <summary>
         /// Seven days signed one a day give sign_1 to sign_7; the strip starts again only on a
-        /// later day, also after a restart on the seventh day.
+        /// later day, also after a restart on the seventh day, and the device's language may
+        /// change in between.
         /// </summary>
         [Fact]
         public void TheSignCycleRunsSevenDaysThenRestarts()
         {
             string dir = GameHarness.NewDataDir();
+            CultureInfo culture = CultureInfo.CurrentCulture;
             using (GameServerHost server = GameServerHost.Start(0))
             {
-                Run(nameof(SignWeekBody), dir, server);
-                Run(nameof(SignSeventhDayRestartBody), dir, server);
-                Run(nameof(SignNextWeekBody), dir, server);
+                try
+                {
+                    CultureInfo.CurrentCulture = new CultureInfo("zh-CN");
+                    Run(nameof(SignWeekBody), dir, server);
+                    Run(nameof(SignSeventhDayRestartBody), dir, server);
+                    Run(nameof(SignNextWeekBody), dir, server);
+                }
+                finally
+                {
+                    CultureInfo.CurrentCulture = culture;
+                }
             }
         }
 
@@ -187,7 +199,7 @@ namespace Game.Tests
             {
                 server.State.Clock = () => DateTime.Now.AddDays(day);
             }
-            Local.signData.strFirstStartTime = DateTime.Now.AddDays(-day).ToLongDateString();
+            Local.signData.strFirstStartTime = DateTime.Now.AddDays(-day).ToString("D", CultureInfo.InvariantCulture);
             Local.signData.SetDataDirty();
         }
 
@@ -221,6 +233,11 @@ namespace Game.Tests
             GameHarness game = new GameHarness(dir, new Uri(server.BaseUrl).Port);
             game.StepUntil(() => game.Panel<MainPanel>() != null && game.output.Contains("/mission/api/v1/get_info"), "the board");
             Assert.Equal(0, Local.signData.signId);
+            // The device's language changes: the new start date is still read.
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            Assert.False(Local.signData.isGetDaily());
+            // Six days into the new week with no sign yet: the last week's sign day does not count.
+            Local.signData.strFirstStartTime = DateTime.Now.AddDays(-6).ToString("D", CultureInfo.InvariantCulture);
             game.Click(Named("MainPanel", "m_BtnSign"));
             WaitReward(game, "the first day of the next week");
             Assert.Contains("mission_id=sign_1 multiple=1 bonus=0 cost=0 -> code=0", game.output);
@@ -424,8 +441,8 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Points short of the option stop the withdraw at once; the invite rule needs at least one
-        /// invite and every invited friend valid.
+        /// Points short of the option stop the withdraw at once; the invite rule needs its number of
+        /// valid friends (two here) and every invited friend valid.
         /// </summary>
         [Fact]
         public void WithdrawNeedsThePointsAndEveryInvitedFriendValid()
@@ -435,6 +452,10 @@ namespace Game.Tests
 
         private static void WithdrawRulesBody(string dir, GameServerHost server)
         {
+            lock (server.State)
+            {
+                server.State.Settings.remote_config["invite_need"] = JsonSerializer.SerializeToElement("2|5000");
+            }
             GameHarness game = Login(dir, server);
             game.Click(Named("MainPanel", "m_BtnPlayerInfo"));
             game.Click("MyInfoPanel/m_BtnWithdraw");
@@ -452,14 +473,16 @@ namespace Game.Tests
             }
             TSingleton<CreditServerMgr>.S.GetUserInfo();
             game.StepUntil(() => Local.PtCount() == 6000, "the new balance");
-            foreach (int[] invitees in new[] { new int[0], new[] { 5000, 4999 } })
+            int total = 0;
+            foreach (int[] invitees in new[] { new int[0], new[] { 5000 }, new[] { 4999 } })
             {
                 foreach (int earned in invitees)
                 {
                     AddInvitee(server, Local.userId, earned);
                 }
+                total += invitees.Length;
                 game.Click(WITHDRAW + "/m_BtnWithdraw");
-                game.StepUntil(() => Text(CONFIRM + "/m_TxtInvited") == "已邀请好友：" + invitees.Length + "人", "the invite records");
+                game.StepUntil(() => Text(CONFIRM + "/m_TxtInvited") == "已邀请好友：" + total + "人", "the invite records");
                 Assert.Equal("去邀请", Text(CONFIRM + "/m_BtnWithdraw/m_TxtButton"));
                 game.Click(CONFIRM + "/m_BtnWithdraw");
                 Assert.Contains("FloatMessage: 未达到提现要求", game.output);
