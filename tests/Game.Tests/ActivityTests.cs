@@ -139,10 +139,12 @@ namespace Game.Tests
             Assert.Equal("20", Text(row + "3/m_TxtPiece"));
             Assert.Throws<InvalidOperationException>(() => Player.Commands.Click(row + "0/m_Btn"));
 
-            // A coin prize is paid by its mission; a full set of another goes to the address form.
+            // A coin prize is paid by its mission, once for a double tap; a full set of another goes
+            // to the address form.
+            Player.Commands.Click(row + "6/m_Btn");
             game.Click(row + "6/m_Btn");
             game.StepUntil(() => data.GetDataByID(7).piece == 0, "the coin prize");
-            Redeem(game, row);
+            Redeem(game, server, row);
             Assert.Equal("提交成功", Text(MSG));
             Assert.Equal(0, data.GetDataByID(4).piece);
             Served(game, server, s => s.Users.Single().data.ContainsKey("server_store_key"), "the stored address");
@@ -159,7 +161,7 @@ namespace Game.Tests
             Served(game, server, s => s.Prizes.Values.Single(p => p.name == "运动双肩包").rest_claim_number == 8, "the second claim");
         }
 
-        private static void Redeem(GameHarness game, string row)
+        private static void Redeem(GameHarness game, GameServerHost server, string row)
         {
             game.Click(row + "3/m_Btn");
             game.StepUntil(() => game.Panel<WheelActivityAddressPanel>() != null, "the address form");
@@ -168,6 +170,21 @@ namespace Game.Tests
             Player.Commands.Type(FORM + "m_InputName", "张三");
             Player.Commands.Type(FORM + "m_InputPhone", "13800000000");
             Player.Commands.Type(FORM + "m_InputAddress", "北京市海淀区");
+            // Sold out while the form is open: the cost is not taken.
+            Prize prize = server.State.Prizes.Values.Single(p => p.name == "运动双肩包");
+            lock (server.State)
+            {
+                prize.rest_claim_number = 0;
+            }
+            BigInteger points = DataClassHandler<CreditLocalData>.data.PtCount();
+            game.Click(FORM + "m_BtnOK");
+            game.StepUntil(() => game.output.Contains("FloatMessage: 已被抢兑一空，下次早点兑换"), "the sold-out notice");
+            game.Step(0.5f);
+            Assert.Equal(points, DataClassHandler<CreditLocalData>.data.PtCount());
+            lock (server.State)
+            {
+                prize.rest_claim_number = 10;
+            }
             game.Click(FORM + "m_BtnOK");
             game.StepUntil(() => game.Panel<WheelActivityAddressPanel>() == null, "the claim");
         }
@@ -187,9 +204,17 @@ namespace Game.Tests
                 data.AddCount();
             }
             game.Click("MainPanel/Left/m_BtnActivity");
+            // One piece short of a set with no stock left: the prize is withheld and the wheel
+            // stops on the no-prize slot.
+            data.AddItem(4, 19);
+            lock (server.State)
+            {
+                server.State.Prizes.Values.Single(p => p.name == "运动双肩包").rest_collect_number = 0;
+            }
             Spin(game, 4);
             Assert.Equal("0", Text(WHEEL + "m_TxtCount"));
-            game.StepUntil(() => game.Panel<WheelActivityRewardPanel>() != null, "the fragment popup");
+            game.StepUntil(() => game.Panel<WheelActivityPlayPanel>() != null, "the no-prize round");
+            Assert.Null(game.Panel<WheelActivityRewardPanel>());
             game.Click(WHEEL + "m_ImgWheelBg/m_BtnRoll");
             Assert.Equal("今日次数已用完，请明天再来！", Text(MSG));
             Assert.Equal(12, data.count);
@@ -265,6 +290,8 @@ namespace Game.Tests
             data.CheckKey(Key("2", -20, -14));
             Assert.Empty(data.lstItemData);
             Assert.Equal(0, data.count);
+            data.AddItem(4);
+            Assert.Equal(1, Assert.Single(data.lstItemData).piece);
             Assert.False(data.IsDuring());
             game.Step(0.1f);
             Assert.False(Shown("MainPanel/Left/m_BtnActivity"));

@@ -47,7 +47,7 @@ namespace SydaTia.Game
         }
         /// <summary>
         /// Checks run in order: all three fields non-empty, then a local coin balance of at least
-        /// coinNum, and only then is the cost submitted to the server.
+        /// coinNum, and only then is the server asked for the stock and the cost.
         /// </summary>
         private void OnClickOK()
         {
@@ -66,19 +66,13 @@ namespace SydaTia.Game
                 TSingleton<FloatMessage>.S.ShowMsg("元宝不足");
                 return;
             }
-            // The claim starts only when the server reports the cost as submitted; a failed submit
-            // shows nothing here.
-            TSingleton<CreditServerMgr>.S.MissionSubmitCost(m_Conf.coinNum, (bool success) =>
-            {
-                if (success)
-                {
-                    GetReward();
-                }
-            });
+            GetReward();
         }
         /// <summary>
-        /// Pieces are reset and a redeem record is added only when the server still has claims left
-        /// and a remote reward id exists; otherwise the player sees the sold-out message.
+        /// The cost is submitted only when the server still has claims left and a remote reward id
+        /// exists; otherwise the player sees the sold-out message. Pieces are reset and a redeem
+        /// record is added once the server reports the cost as submitted; a failed submit shows
+        /// nothing here.
         /// </summary>
         private void GetReward()
         {
@@ -87,34 +81,41 @@ namespace SydaTia.Game
            {
                if (dataReceive.data.rest_claim_number > 0)
                {
-                   var item = ActivityDataMgr.GetWheelActivityData().GetDataByID(m_Conf.pieceID);
-                   if (item != null)
+                   TSingleton<CreditServerMgr>.S.MissionSubmitCost(m_Conf.coinNum, (bool success) =>
                    {
-                       item.SetPiece(0);
-                   }
-                   if (!string.IsNullOrEmpty(id))
-                   {
-                       ActivityDataMgr.GetWheelActivityData().AddRedeemItemData(m_Conf.id, CustomExtensions.GetTimeStamp());
-                       TSingleton<FloatMessage>.S.ShowMsg("提交成功");
-                       CloseSelfPanel();
-                       // The panel is already closed here, but its input fields are still read in
-                       // the callback to build the "name,phone,address" string.
-                       TSingleton<CreditServerMgr>.S.ReportClaimPrize(id, (claimData) =>
+                       if (!success)
                        {
-                           if (claimData != null && claimData.code == 0)
+                           return;
+                       }
+                       var item = ActivityDataMgr.GetWheelActivityData().GetDataByID(m_Conf.pieceID);
+                       if (item != null)
+                       {
+                           item.SetPiece(0);
+                       }
+                       if (!string.IsNullOrEmpty(id))
+                       {
+                           ActivityDataMgr.GetWheelActivityData().AddRedeemItemData(m_Conf.id, CustomExtensions.GetTimeStamp());
+                           TSingleton<FloatMessage>.S.ShowMsg("提交成功");
+                           CloseSelfPanel();
+                           // The panel is already closed here, but its input fields are still read in
+                           // the callback to build the "name,phone,address" string.
+                           TSingleton<CreditServerMgr>.S.ReportClaimPrize(id, (claimData) =>
                            {
-                               string values = string.Format("{0},{1},{2}", m_InputName.text, m_InputPhone.text, m_InputAddress.text);
-                               TSingleton<CreditServerMgr>.S.StoreUserData(DataClassHandler<CreditLocalData>.data.creditServerStoreData.GetStoreKey(), values, (result) =>
+                               if (claimData != null && claimData.code == 0)
                                {
-                                   Log.w("data  数据上报是否成功= " + result.code + "  " + result.overwritten.ToString());
-                               });
-                           }
-                       });
-                   }
-                   else
-                   {
-                       TSingleton<FloatMessage>.S.ShowMsg("已被抢兑一空，下次早点兑换");
-                   }
+                                   string values = string.Format("{0},{1},{2}", m_InputName.text, m_InputPhone.text, m_InputAddress.text);
+                                   TSingleton<CreditServerMgr>.S.StoreUserData(DataClassHandler<CreditLocalData>.data.creditServerStoreData.GetStoreKey(), values, (result) =>
+                                   {
+                                       Log.w("data  数据上报是否成功= " + result.code + "  " + result.overwritten.ToString());
+                                   });
+                               }
+                           });
+                       }
+                       else
+                       {
+                           TSingleton<FloatMessage>.S.ShowMsg("已被抢兑一空，下次早点兑换");
+                       }
+                   });
                }
                else
                {

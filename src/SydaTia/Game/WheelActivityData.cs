@@ -54,6 +54,7 @@ namespace SydaTia.Game
         public override void ResetActivityData()
         {
             lstItemData.Clear();
+            m_MapItemData = null;
             lstRedeemData.Clear();
             SetDataDirty();
         }
@@ -154,8 +155,7 @@ namespace SydaTia.Game
 
         public Dictionary<int, WheelActivityItemData> MapItemData()
         {
-            // Built lazily from the saved list. ResetActivityData clears only the list, so the map
-            // can still hold entries afterwards.
+            // Built lazily from the saved list, and again after ResetActivityData clears it.
             if (m_MapItemData == null)
             {
                 m_MapItemData = new Dictionary<int, WheelActivityItemData>();

@@ -122,6 +122,11 @@ namespace SydaTia.Game
             }
             CreditServerMgr.S.HandleActivityStatus(isCommit, dataReceive =>
             {
+                // A second tap before the reply finds the set already paid out by the first.
+                if (m_Data.piece < m_Conf.pieceNum)
+                {
+                    return;
+                }
                 if (dataReceive != null && dataReceive.code == 0)
                 {
                     DataAnalysisMgr.S.CustomEvent("activity_redeem_reward", m_Conf.dotName);

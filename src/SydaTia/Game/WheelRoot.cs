@@ -189,6 +189,13 @@ namespace SydaTia.Game
                                         else
                                         {
                                             DataAnalysisMgr.S.CustomEvent("WheelHack", pieceID.ToString());
+                                            // With no stock left the spin is restarted on the
+                                            // no-prize slot.
+                                            if (coroutineMethod != null)
+                                            {
+                                                StopCoroutine(coroutineMethod);
+                                                StartCoroutine(SetHighIndex(GetIndexReward(reward)));
+                                            }
                                         }
                                     }
                                 });
@@ -206,11 +213,17 @@ namespace SydaTia.Game
                     else
                     {
                         reward = NOREWARD;
+                        // A spin that the server refuses is restarted on the no-prize slot.
+                        if (coroutineMethod != null)
+                        {
+                            StopCoroutine(coroutineMethod);
+                            StartCoroutine(SetHighIndex(GetIndexReward(reward)));
+                        }
                     }
                 }
                 );
             // The spin uses the value reward holds at this moment. Later changes to reward reach
-            // the animation only through the restart above.
+            // the animation only through the restarts above.
             coroutineMethod = SetHighIndex(GetIndexReward(reward));
             StartCoroutine(coroutineMethod);
 
