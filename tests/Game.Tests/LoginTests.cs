@@ -208,6 +208,9 @@ namespace Game.Tests
             Assert.True(TMonoSingleton<GameplayMgr>.S.IsControl);
             game.Click("MainPanel/Top/m_BtnPlayerInfo");
             Assert.Null(game.Panel<MyInfoPanel>());
+            game.Click("MainPanel/Left/m_BtnSign");
+            game.StepUntil(() => game.Panel<GetPropertyPanel>() != null, "the sign reward");
+            Assert.False(Shown("GetPropertyPanel/m_TxtFormula"));
             Assert.True(conf.adControlHandler.ADControl);
             Assert.Equal(1, TSingleton<RewardStepControl>.S.Level);
             Assert.Equal(new[] { 3, 9000 }, new[] { conf.invitationHandler.inviteCountNeed, conf.invitationHandler.inviteCoinNeed });

@@ -36,6 +36,8 @@ namespace Game.Tests
             // Gas: an untaken double closed shows the full-screen mix view ad; a watched one pays the gas again.
             PlayerInfoMgr.AddGas(-PlayerInfoMgr.GetGasCount());
             BigInteger supply = TSingleton<MergeMgr>.S.GetGasSupplyVal();
+            // The banner rhythm (9|4) gives this opening the top banner only after a gas double.
+            GetPropertyPanel.count = 4;
             game.Click("MainPanel/Bottom/BuyArea/m_BtnGasNotEnough");
             Assert.Equal("看视频元宝X2", Text(POPUP + "m_BtnDouble/m_TxtBtnWord"));
             game.Step(3.05f);

@@ -91,6 +91,12 @@ namespace SydaTia.Game
                 DataClassHandler<CreditLocalData>.data.DoPopBonus();
                 TMonoSingleton<UIMgr>.S.OpenTopPanel(CreditUI.CreditPopPrizePanel);
             }
+            // This resets per-opening state so values from an earlier opening do not carry over;
+            // the banner choice below reads this opening's type.
+            m_ShowDouble = false;
+            m_BtnDouble.gameObject.SetActive(false);
+            m_MissionId = m_IconName = m_DoubleId = null;
+            DealWithArgs(args);
             if (!TSingleton<CreditRemoteConfMgr>.S.adControlHandler.ADControl)
             {
                 // The top banner is used only when IsGasTaken is true and count mod ctrUpDuration
@@ -113,11 +119,6 @@ namespace SydaTia.Game
             // The count is incremented after the banner choice, so the first opening is checked
             // with count 0.
             count++;
-            // This resets per-opening state so values from an earlier opening do not carry over.
-            m_ShowDouble = false;
-            m_BtnDouble.gameObject.SetActive(false);
-            m_MissionId = m_IconName = m_DoubleId = null;
-            DealWithArgs(args);
             // This runs after DealWithArgs, so it reflects args[2].
             TSingleton<GetPropertyMgr>.S.SetUnDoubleState(m_ShowDouble);
             m_BtnCloseTemp.gameObject.SetActive(false);
@@ -168,7 +169,7 @@ namespace SydaTia.Game
                 }
                 if (m_Type != PropertyType.Gas)
                 {
-                    m_TxtFormula.gameObject.SetActive(true);
+                    m_TxtFormula.gameObject.SetActive(!TMonoSingleton<GameplayMgr>.S.IsControl);
                     UpdateFormula(0);
                 }
                 else
