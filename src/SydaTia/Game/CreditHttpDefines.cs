@@ -199,11 +199,7 @@ namespace SydaTia.Game
 
     public class Redeem_Cash
     {
-        /// <summary>
-        /// This path begins with a space, unlike every other path; concatenating it onto the base
-        /// URL keeps that space.
-        /// </summary>
-        public const string Port_Name = " /f_withdraw/api/v1/request_cash_withdraw";
+        public const string Port_Name = "/f_withdraw/api/v1/request_cash_withdraw";
         public const string Port_REQUEST_TYPE = "GET";
 
         [Serializable]

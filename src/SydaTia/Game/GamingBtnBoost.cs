@@ -34,6 +34,11 @@ namespace SydaTia.Game
             TSingleton<EventSystem>.S.Register(EventID.OnBoost, HandleBoost);
         }
 
+        void OnDestroy()
+        {
+            TSingleton<EventSystem>.S.UnRegister(EventID.OnBoost, HandleBoost);
+        }
+
         void Start()
         {
             // With no parameters the duration is 0, so the button starts in the idle state until

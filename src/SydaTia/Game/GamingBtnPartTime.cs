@@ -46,6 +46,11 @@ namespace SydaTia.Game
             // Cancelling on disable keeps the timer from refreshing a hidden button.
             CancleCd();
         }
+
+        private void OnDestroy()
+        {
+            TSingleton<EventSystem>.S.UnRegister(PartTimeEventId.PartItemChange, UpdateItems);
+        }
         #endregion
 
         #region Main Functions

@@ -35,8 +35,11 @@ namespace SydaTia.Game
             // reruns its OnDisable and OnEnable.
             TMonoSingleton<Timer>.S.Post2Really(count =>
             {
-                trsBtn.gameObject.SetActive(false);
-                trsBtn.gameObject.SetActive(true);
+                if (trsBtn != null)
+                {
+                    trsBtn.gameObject.SetActive(false);
+                    trsBtn.gameObject.SetActive(true);
+                }
             }, m_WaitTime*0.2f);
         }
 

@@ -35,6 +35,7 @@ namespace SydaTia.Game
         
         protected override void OnFinish(bool forceClean)
         {
+            TSingleton<EventSystem>.S.UnRegister<EventID>(EventID.OnNewMaxLvl, OnNewMaxLvl);
             for (int i = 0; i < m_LstBtn.Length; i++)
             {
                 // Buttons destroyed during the step compare equal to null and are skipped.

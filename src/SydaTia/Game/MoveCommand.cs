@@ -40,6 +40,8 @@ namespace SydaTia.Game
                     lst[i].interactable = m_DicButtonState[lst[i]];
                 }
             }
+            // Cleared so the Add calls in a later OnStart meet no duplicate keys.
+            m_DicButtonState.Clear();
         }
     }
 }

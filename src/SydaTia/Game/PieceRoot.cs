@@ -56,8 +56,8 @@ namespace SydaTia.Game
             m_TxtValue.color = m_TxtName.color;
 
 
-            // Registered on every SetData call, so each further call adds one more handler for the
-            // same event.
+            // Registered on every SetData call; the event system keeps it once, and OnDestroy
+            // removes it.
             TSingleton<Ixberex.EventSystem>.S.Register<ActivityEventID>(ActivityEventID.OnAddWheelActivityItem, HandleEvent);
 
             m_Conf = conf;
@@ -97,6 +97,11 @@ namespace SydaTia.Game
             {
                 UpdatePiece();
             }
+        }
+
+        private void OnDestroy()
+        {
+            TSingleton<Ixberex.EventSystem>.S.UnRegister<ActivityEventID>(ActivityEventID.OnAddWheelActivityItem, HandleEvent);
         }
     }
 

@@ -15,7 +15,7 @@ namespace SydaTia.Game
         {
             TSingleton<EventSystem>.S.Register<EventID>(EventID.OnItemRecycle, OnItemRecycle);
             m_LstBtn = null;
-            m_LstBtn = GameObject.FindObjectsOfType<Button>();
+            m_LstBtn = System.Array.FindAll(GameObject.FindObjectsOfType<Button>(), b => b.enabled);
             for (int i = 0; i < m_LstBtn.Length; i++)
             {
                 m_LstBtn[i].enabled = false;
@@ -29,6 +29,7 @@ namespace SydaTia.Game
         
         protected override void OnFinish(bool forceClean)
         {
+            TSingleton<EventSystem>.S.UnRegister<EventID>(EventID.OnItemRecycle, OnItemRecycle);
             // m_LstBtn is null if the step finishes before OnStart ran.
             if (m_LstBtn != null)
             {
@@ -36,8 +37,7 @@ namespace SydaTia.Game
                 {
                     if (null != m_LstBtn[i])
                     {
-                        // Turns on every listed button, including any that were off before the
-                        // step.
+                        // Turns on the listed buttons, the ones this step turned off.
                         m_LstBtn[i].enabled = true;
                     }
                 }

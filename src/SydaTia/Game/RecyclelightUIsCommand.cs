@@ -21,6 +21,7 @@ namespace SydaTia.Game
         private GraphicRaycaster m_GraphicRaycaster;
         private bool m_IsCreateGraphicRaycaster;
         private int m_CanvasPreSortingOrder = -1;
+        private List<int> m_LstCanvasPreSortingOrder = new List<int>();
         private int m_PanelOrder;
         private string path = "";
         
@@ -42,6 +43,7 @@ namespace SydaTia.Game
         protected override void OnStart()
         {
             m_LstCanvas = new List<Canvas>();
+            m_LstCanvasPreSortingOrder.Clear();
             RectTransform rect = null;
             
             for (int i = 0; i < m_Finders.Count; i++)
@@ -52,7 +54,7 @@ namespace SydaTia.Game
                 }
                 else
                 {
-                    rect = (m_Finders[i].FindNode() as RectTransform).Find(path) as RectTransform;
+                    rect = (m_Finders[i].FindNode() as RectTransform)?.Find(path) as RectTransform;
                 }
                 if (null == rect)
                 {
@@ -66,8 +68,8 @@ namespace SydaTia.Game
                 {
                     m_Canvas = rect.gameObject.AddComponent<Canvas>();
                     m_Canvas.overrideSorting = true;
-                    // -1 marks a Canvas added here, to be destroyed on finish. The field keeps
-                    // only the last node's value, and OnFinish applies it to every canvas.
+                    // -1 marks a Canvas added here, to be destroyed on finish. Each canvas keeps
+                    // its own value, in the list beside m_LstCanvas.
                     m_CanvasPreSortingOrder = -1;
                 }
                 else
@@ -75,6 +77,7 @@ namespace SydaTia.Game
                     m_CanvasPreSortingOrder = m_Canvas.sortingOrder;
                 }
                 m_LstCanvas.Add(m_Canvas);
+                m_LstCanvasPreSortingOrder.Add(m_CanvasPreSortingOrder);
             
                 // A separately sorted Canvas needs its own GraphicRaycaster for its children to
                 // take clicks.
@@ -83,6 +86,7 @@ namespace SydaTia.Game
                 {
                     m_IsCreateGraphicRaycaster = true;
                     m_GraphicRaycaster = rect.gameObject.AddComponent<GraphicRaycaster>();
+                    m_LstRayCaster.Add(m_GraphicRaycaster);
                 
                     // Marks the owning panel dirty so UIMgr refreshes its state with the new
                     // raycaster.
@@ -92,7 +96,6 @@ namespace SydaTia.Game
                         TMonoSingleton<UIMgr>.S.SetPanelStateDirtyByPanelId(panel.GetParentPanelID());   
                     }
                 }
-                m_LstRayCaster.Add(m_GraphicRaycaster);
             }
             
             var cb = new Action<int>(OnSortingOrderUpdate);
@@ -155,7 +158,7 @@ namespace SydaTia.Game
                 TMonoSingleton<UIMgr>.S.ClosePanelAsUIID(EngineUI.HighlightMaskPanel);
             }
 
-            // Every listed raycaster is destroyed, whether it was added here or found on the node.
+            // Only the raycasters added here are listed and destroyed; ones found on a node stay.
             for (int i = 0; i < m_LstRayCaster.Count; i++)
             {
                 GameObject.Destroy(m_LstRayCaster[i]);
@@ -168,9 +171,9 @@ namespace SydaTia.Game
                 {
                     // Canvases that were already there get the saved order back; canvases added
                     // here are removed.
-                    if (m_CanvasPreSortingOrder >= 0)
+                    if (m_LstCanvasPreSortingOrder[i] >= 0)
                     {
-                        m_LstCanvas[i].sortingOrder = m_CanvasPreSortingOrder;
+                        m_LstCanvas[i].sortingOrder = m_LstCanvasPreSortingOrder[i];
                     }
                     else
                     {

@@ -44,6 +44,7 @@ namespace SydaTia.Game
 
         public void Reset()
         {
+            transform.DOKill();
             transform.localPosition = m_LocalPos;
             transform.localScale = Vector3.one;
             ChangeFace(1);

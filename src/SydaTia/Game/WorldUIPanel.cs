@@ -68,7 +68,7 @@ namespace SydaTia.Game
             return _panel;
         }
 
-        public void HideCoin(WorldUI_PopGas handler)
+        public void HideCoin(WorldUI_PopCoin handler)
         {
             handler.Hide();
         }
