@@ -24,7 +24,7 @@ namespace SydaTia.Game {
         /// </summary>
         public Account_User_Query_Data_Receive(string json)
         {
-            var resultDict = MiniJSONV_Json.Deserialize(json) as Dictionary<string, object>;
+            var resultDict = MiniJSON.Json.Deserialize(json) as Dictionary<string, object>;
 
             userToken = resultDict["userToken"].ToString();
             var infoDict = resultDict["userData"] as List<object>;
@@ -68,7 +68,7 @@ namespace SydaTia.Game {
             game_Info_Datas = new List<Game_Info_Data>();
             // A missing "game_lists" key throws, but a present empty or non-array value leaves the
             // list empty.
-            var resultDict = MiniJSONV_Json.Deserialize(json) as Dictionary<string, object>;
+            var resultDict = MiniJSON.Json.Deserialize(json) as Dictionary<string, object>;
 
             var goodList = resultDict["game_lists"] as List<object>;
             if (goodList != null && goodList.Count > 0)

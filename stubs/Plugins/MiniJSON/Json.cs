@@ -1,13 +1,14 @@
+// Replacement of the MiniJSON library (a small JSON reader), over System.Text.Json.
 using System.Collections.Generic;
 using System.Text.Json;
 
-namespace Ixberex
+namespace MiniJSON
 {
     /// <summary>
     /// Reads JSON text into Dictionary&lt;string, object&gt;, List&lt;object&gt;, string, long, double,
     /// bool or null; text that is not JSON gives null.
     /// </summary>
-    public static class MiniJSONV_Json
+    public static class Json
     {
         public static object Deserialize(string json)
         {
