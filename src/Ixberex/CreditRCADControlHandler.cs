@@ -29,10 +29,10 @@ namespace Ixberex
             base.Init(channelId);
             // Unlike the activity and inter-rate handlers, this passes Init's channelId on to the
             // request.
-            FetchActivity(channelId);
+            FetchADControl(channelId);
         }
 
-        void FetchActivity(string channelId = "all")
+        void FetchADControl(string channelId = "all")
         {
             RestClient.Request(TSingleton<CreditRemoteConfMgr>.S.GetRequestHelper_Get(m_Key, channelId)).Then(response =>
             {

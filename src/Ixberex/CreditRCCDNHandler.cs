@@ -12,11 +12,11 @@ namespace Ixberex
     public class CreditRCCDNHandler : CreditRCHandler
     {
         private string m_Key = "cdn_remote";
-        private CDNConf m_cndConf = new CDNConf();
+        private CDNConf m_CDNConf = new CDNConf();
 
         public CDNConf CDNConf
         {
-            get { return m_cndConf; }
+            get { return m_CDNConf; }
         }
         public CreditRCCDNHandler(string key)
         {
@@ -29,10 +29,10 @@ namespace Ixberex
         public override void Init(string channelId)
         {
             base.Init(channelId);
-            FetchActivity(channelId);
+            FetchCDNConf(channelId);
         }
 
-        void FetchActivity(string channelId = "all")
+        void FetchCDNConf(string channelId = "all")
         {
             RestClient.Request(TSingleton<CreditRemoteConfMgr>.S.GetRequestHelper_Get(m_Key, channelId)).Then(response =>
             {
@@ -44,7 +44,7 @@ namespace Ixberex
                         // The value is itself a JSON string parsed into a fresh CDNConf, so that
                         // constructor runs again before the parsed fields are applied. A field
                         // absent from the JSON keeps whatever the constructor set.
-                        m_cndConf = JsonMapper.ToObject<CDNConf>(data.data.v);
+                        m_CDNConf = JsonMapper.ToObject<CDNConf>(data.data.v);
                     }
                 }
                 else

@@ -28,13 +28,13 @@ namespace Ixberex
         public override void Init(string channelId)
         {
             base.Init(channelId);
-            FetchActivity(channelId);
+            FetchControlKey(channelId);
         }
 
         /// <summary>
         /// The "ios" default is never used here, because Init always passes its own channelId.
         /// </summary>
-        void FetchActivity(string channelId = "ios")
+        void FetchControlKey(string channelId = "ios")
         {
             RestClient.Request(TSingleton<CreditRemoteConfMgr>.S.GetRequestHelper_Get(m_Key, channelId)).Then(response =>
             {

@@ -31,10 +31,10 @@ namespace Ixberex
         public override void Init(string channelId)
         {
             base.Init(channelId);
-            FetchActivity();
+            FetchInterRate();
         }
 
-        void FetchActivity(string channelId = "all")
+        void FetchInterRate(string channelId = "all")
         {
             RestClient.Request(TSingleton<CreditRemoteConfMgr>.S.GetRequestHelper_Get(m_Key, channelId)).Then(response =>
             {
