@@ -10,7 +10,7 @@ namespace Ixberex
     /// </summary>
     public class CreditRCKSRewardHandler : CreditRCHandler
     {
-        private string m_CtrUpKey = "ksreward_rate";
+        private string m_Key = "ksreward_rate";
         /// <summary>
         /// Set to the rate after parsing, but only the flag is exposed.
         /// </summary>
@@ -23,7 +23,7 @@ namespace Ixberex
         }
         public CreditRCKSRewardHandler(string key)
         {
-            m_CtrUpKey = key;
+            m_Key = key;
         }
         /// <summary>
         /// 获取KS奖励概率
@@ -37,7 +37,7 @@ namespace Ixberex
 
         void FetchKSReward(string channelId = "all")
         {
-            RestClient.Request(TSingleton<CreditRemoteConfMgr>.S.GetRequestHelper_Get(m_CtrUpKey, channelId)).Then(response =>
+            RestClient.Request(TSingleton<CreditRemoteConfMgr>.S.GetRequestHelper_Get(m_Key, channelId)).Then(response =>
             {
                 if (response.StatusCode == 200 && string.IsNullOrEmpty(response.Error))
                 {
@@ -47,10 +47,10 @@ namespace Ixberex
                         m_KSRewardRate = int.Parse(data.data.v);
                         // A single roll is made per successful fetch. With a rate of 30, rolls
                         // 0–29 set the flag, a 30% chance if Range excludes its upper bound.
-                        var tRan = RandomHelper.Range(0, 100);
+                        var roll = RandomHelper.Range(0, 100);
                         // The flag is only ever set to true here, never reset. A later fetch can
                         // turn it on but never off.
-                        if (m_KSRewardRate > 0 && tRan < m_KSRewardRate)
+                        if (m_KSRewardRate > 0 && roll < m_KSRewardRate)
                         {
                             UnityEngine.Debug.LogError("DOREWARDKS");
                             m_KsReward = true;
