@@ -30,7 +30,7 @@ namespace Ixberex
             // so steps exist even if the request fails.
             m_CachedCoinDamings = CreditDefine.CREDIT_COIN_DAMPINGS;
             CalcRewardStep();
-            FetchCoinDampings(); ;
+            FetchCoinDampings();
         }
         public void CalcRewardStep()
         {

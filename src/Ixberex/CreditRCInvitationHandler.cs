@@ -41,14 +41,14 @@ namespace Ixberex
                         var data = JsonMapper.ToObject<RemoteConfResponse>(response.Text);
                         if (data != null && data.success)
                         {
-                            var keyList = Helper.String2ListInt(data.data.v, "|");
+                            var inviteNeeds = Helper.String2ListInt(data.data.v, "|");
                             // The value is "count|coins", e.g. "5|600000". The event is sent only
                             // when both values are present, so listeners never see a partial
                             // update.
-                            if (keyList.Count > 1)
+                            if (inviteNeeds.Count > 1)
                             {
-                                m_InviteCountNeed = keyList[0];
-                                m_InviteCoinNeed = keyList[1];
+                                m_InviteCountNeed = inviteNeeds[0];
+                                m_InviteCoinNeed = inviteNeeds[1];
                                 TSingleton<EventSystem>.S.Send(CreditEventID.OnCreditRemoteConfFetched_InviteNeed);
                             }
                         }

@@ -46,7 +46,7 @@ namespace Ixberex
                             var versionList = Helper.String2ListString(data.data.v, "|");
                             // The value is a "|" separated list of app versions. The match is
                             // exact on Application.version, so "1.2" does not match "1.2.0".
-                            if (versionList.Contains(Application.version.ToString()))
+                            if (versionList.Contains(Application.version))
                             {
                                 OpenWithdraw();
                             }

@@ -79,10 +79,10 @@ namespace Ixberex
         /// </summary>
         public RequestHelper GetRequestHelper_Get(string key, string channelId)
         {
-            string port = string.Format("/v1/kv/{0}/{1}/{2}", CreditHttpConfig.remoteConfAppName, channelId, key);
+            string path = string.Format("/v1/kv/{0}/{1}/{2}", CreditHttpConfig.remoteConfAppName, channelId, key);
             return new RequestHelper
             {
-                Uri = CreditHttpConfig.remoteConfUrl + port,
+                Uri = CreditHttpConfig.remoteConfUrl + path,
                 Method = "GET",
                 Timeout = 15,
                 Retries = 3,
