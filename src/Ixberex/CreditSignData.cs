@@ -34,14 +34,14 @@ namespace Ixberex
 		{
 			// The date is stored in the invariant long-date form, so a culture change does not break
 			// this parse; a date saved earlier in the current culture's form is read in that form.
-			DateTime m_LastLoginTime;
-			if (!DateTime.TryParse (strFirstStartTime, CultureInfo.InvariantCulture, DateTimeStyles.None, out m_LastLoginTime))
+			DateTime startTime;
+			if (!DateTime.TryParse (strFirstStartTime, CultureInfo.InvariantCulture, DateTimeStyles.None, out startTime))
 			{
-				m_LastLoginTime = DateTime.Parse (strFirstStartTime);
+				startTime = DateTime.Parse (strFirstStartTime);
 			}
-			DateTime m_CurTime = DateTime.Now;
-			TimeSpan m_TimeSub = m_CurTime - m_LastLoginTime;
-			return m_TimeSub.Days;
+			DateTime curTime = DateTime.Now;
+			TimeSpan elapsed = curTime - startTime;
+			return elapsed.Days;
 		}
 
 		public void DoSign()
