@@ -95,16 +95,16 @@ namespace Ixberex
         {
             if (args != null && args.Length > 0)
             {
-                bool isTodaySigned = (bool)args[0];
+                bool isSignable = (bool)args[0];
                 bool isSignExtraAwarded = DataClassHandler<PlayerInfoData>.data.m_IsGetExtraSignReward;
-                // Disabled only when today is unsigned and the extra reward has already been
+                // Disabled only when today is already signed and the extra reward has already been
                 // claimed.
-                m_BtnSign.interactable = isTodaySigned || !isSignExtraAwarded;
-                m_TxtBtnName.text = (!isTodaySigned && !isSignExtraAwarded) ? "双倍领取" : "奖励";
-                // args[1] is required whenever args[0] is present; an unsigned day steps the index
-                // back by one.
+                m_BtnSign.interactable = isSignable || !isSignExtraAwarded;
+                m_TxtBtnName.text = (!isSignable && !isSignExtraAwarded) ? "双倍领取" : "奖励";
+                // args[1] is required whenever args[0] is present; a day already signed steps the
+                // index back by one.
                 m_SignId = int.Parse(args[1].ToString());
-                m_SignId = isTodaySigned ? m_SignId : m_SignId - 1;
+                m_SignId = isSignable ? m_SignId : m_SignId - 1;
             }
         }
 
