@@ -52,9 +52,9 @@ namespace Ixberex
             }
         }
 
-        public void RegisterHandler(CreditTaskRecorder r)
+        public void RegisterHandler(CreditTaskRecorder recorder)
         {
-            m_Recorder = r;
+            m_Recorder = recorder;
             RegisterEvent();
         }
 

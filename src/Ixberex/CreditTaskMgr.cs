@@ -37,9 +37,9 @@ namespace Ixberex
             {
                 // At least 1440 × 10 and less than 1440 × 20, assuming Range excludes the maximum.
                 // For example, 1440 × 12 = 17280.
-                int num = Mathf.Max(DataClassHandler<CreditLocalData>.data.taskData.attenderNum, 1440 * RandomHelper.Range(10, 20));
+                int attenders = Mathf.Max(DataClassHandler<CreditLocalData>.data.taskData.attenderNum, 1440 * RandomHelper.Range(10, 20));
 
-                TMonoSingleton<UIMgr>.S.OpenTopPanel<CreditUI>(CreditUI.CreditJackpotPopPanel, null, num * 30, num * (RandomHelper.Range(0.5f, 0.6f)));
+                TMonoSingleton<UIMgr>.S.OpenTopPanel<CreditUI>(CreditUI.CreditJackpotPopPanel, null, attenders * 30, attenders * (RandomHelper.Range(0.5f, 0.6f)));
                 DataClassHandler<CreditLocalData>.data.taskData.ResetAttend();
             }
         }
@@ -185,8 +185,8 @@ namespace Ixberex
                 // achievement lookup.
                 if(itemData.level > 2)
                 {
-                    MergeItemData itemper = PlayerInfoMgr.GetUpgradeItemData(itemData.level);
-                    TMonoSingleton<UIMgr>.S.OpenTopPanel<UIID>(UIID.GetPropertyPanel, null, PropertyType.Item, itemper.GetUnlockPrize(), true, data.record.mission_id, data.record.id, itemData.level, "pig_merge_double_video");
+                    MergeItemData mergeItem = PlayerInfoMgr.GetUpgradeItemData(itemData.level);
+                    TMonoSingleton<UIMgr>.S.OpenTopPanel<UIID>(UIID.GetPropertyPanel, null, PropertyType.Item, mergeItem.GetUnlockPrize(), true, data.record.mission_id, data.record.id, itemData.level, "pig_merge_double_video");
                 }
                 return;
             }
@@ -201,10 +201,10 @@ namespace Ixberex
                 return;
             }
             //成就
-            TDCreditAchievement achengventData = TDCreditAchievementTable.GetAchievementConf(originTaskId);
-            if (achengventData != null)
+            TDCreditAchievement achvData = TDCreditAchievementTable.GetAchievementConf(originTaskId);
+            if (achvData != null)
             {
-                DataClassHandler<CreditLocalData>.data.achievementData.GetAchieveRecorder(achengventData.id).GetReward();
+                DataClassHandler<CreditLocalData>.data.achievementData.GetAchieveRecorder(achvData.id).GetReward();
                 TMonoSingleton<UIMgr>.S.OpenTopPanel<UIID>(UIID.GetPropertyPanel, null, PropertyType.Coin, data.record.bonus, false, null, null, null, "task_double_video");
             }
         }
@@ -291,8 +291,7 @@ namespace Ixberex
         /// </summary>
         string HandleOriginMissionId(string messionId)
         {
-            string outstr = "";
-            outstr = CreditUtils.GetOriginMissionId(messionId);
+            string outstr = CreditUtils.GetOriginMissionId(messionId);
             if (outstr.Contains("daily") && outstr.Contains("_") && outstr.IndexOf('_') != outstr.LastIndexOf('_'))
             {
                 outstr = outstr.Substring(0, outstr.LastIndexOf('_'));
