@@ -117,28 +117,28 @@ namespace Ixberex
             Log.i(m_RewardId);
             // OnUpdate compares against this and moves it forward every 35 degrees of travel;
             // nothing else reads it.
-            float targetAngle = m_TrsItemParent.eulerAngles.z;
+            float tickAngle = m_TrsItemParent.eulerAngles.z;
             // Target is 4 to 6 full turns minus the reward slice angle and offset, e.g. 5 turns,
             // reward 2, 8 slices: 1800 - 90 - 22.5 = 1687.5. FastBeyond360 keeps the full turns
             // instead of taking the shortest path.
-            var sequence = m_TrsItemParent.DORotate(new Vector3(0, 0, 360 * UnityEngine.Random.Range(4, 7) - m_RewardId * angle - m_Offset), 4.5f, RotateMode.FastBeyond360)
+            m_TrsItemParent.DORotate(new Vector3(0, 0, 360 * UnityEngine.Random.Range(4, 7) - m_RewardId * angle - m_Offset), 4.5f, RotateMode.FastBeyond360)
                 .OnUpdate(() =>
                 {
                     float curAngle = m_TrsItemParent.eulerAngles.z;
                     float dis = 0;
-                    if(curAngle >= targetAngle)
+                    if(curAngle >= tickAngle)
                     {
-                        dis = curAngle - targetAngle;
+                        dis = curAngle - tickAngle;
                     }
                   
                     else
                     {
-                        dis = (360f - targetAngle) + curAngle;
+                        dis = (360f - tickAngle) + curAngle;
                     }
                
                     if(dis >= 35f)
                     {
-                        targetAngle = m_TrsItemParent.eulerAngles.z;
+                        tickAngle = m_TrsItemParent.eulerAngles.z;
                     }
                 
                 }).OnComplete(() =>
