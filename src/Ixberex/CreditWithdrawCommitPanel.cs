@@ -15,7 +15,7 @@ namespace Ixberex
         [SerializeField]
         private InputField m_InputID;
 
-        string m_MissionId;
+        string m_ItemIndex;
 
         protected override void OnUIInit()
         {
@@ -29,9 +29,9 @@ namespace Ixberex
 
             if (args != null && args.Length > 0)
             {
-                // The mission id arrives as the first open argument; without it the withdraw click
+                // The item index arrives as the first open argument; without it the withdraw click
                 // cannot look up its table row.
-                m_MissionId = args[0].ToString();
+                m_ItemIndex = args[0].ToString();
             }
         }
 
@@ -52,9 +52,9 @@ namespace Ixberex
             // Connection panel opens before the request so the player sees progress while it runs.
             TMonoSingleton<UIMgr>.S.OpenTopPanel<CreditUI>(CreditUI.CreditServerConnectPanel);
             //请求提交
-            var conf = TDCreditWithdrawTable.GetData(int.Parse(m_MissionId));
+            var conf = TDCreditWithdrawTable.GetData(int.Parse(m_ItemIndex));
             var suffix = conf.cash;
-            // Request id is "draw_" plus the row's cash value, not the mission id itself.
+            // Request id is "draw_" plus the row's cash value, not the item index itself.
             TSingleton<CreditServerMgr>.S.WithdrawRequest("draw_" + suffix, m_InputName.text, m_InputID.text, "提现活动", Application.productName);
             Log.e("任务后缀Id:draw_" + suffix);
         }

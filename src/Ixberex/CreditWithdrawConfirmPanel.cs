@@ -19,7 +19,7 @@ namespace Ixberex
         [SerializeField]
         private Text m_TxtButton;
 
-        string m_MissionId;
+        string m_ItemIndex;
         bool m_CanWithdraw;
 
         protected override void OnUIInit()
@@ -41,7 +41,7 @@ namespace Ixberex
             m_TxtButton.text = "去邀请";
             if (args != null && args.Length > 0)
             {
-                m_MissionId = args[0].ToString();
+                m_ItemIndex = args[0].ToString();
             }
         }
 
@@ -61,7 +61,7 @@ namespace Ixberex
             else
             {
                 CloseSelfPanel();
-                TMonoSingleton<UIMgr>.S.OpenTopPanel<CreditUI>(CreditUI.CreditWithdrawCommitPanel, null, m_MissionId);
+                TMonoSingleton<UIMgr>.S.OpenTopPanel<CreditUI>(CreditUI.CreditWithdrawCommitPanel, null, m_ItemIndex);
             }
         }
 

@@ -69,8 +69,7 @@ namespace Ixberex
 
         private void CheckPettyWithdrawBtn()
         {
-            bool active = false;
-            m_BtnReport.gameObject.SetActive(active);
+            m_BtnReport.gameObject.SetActive(false);
         }
 
         protected override void OnClose()
@@ -86,7 +85,7 @@ namespace Ixberex
             m_TxtTokens.text = string.Format("{0}", DataClassHandler<CreditLocalData>.data.strPt);
         }
 
-        private void UpdateBindBtnActive(int key, params object[] parm)
+        private void UpdateBindBtnActive(int key, params object[] args)
         {
             // The bind button shows only while no chat account id is stored.
             m_BtnBind.gameObject.SetActive(string.IsNullOrEmpty(DataClassHandler<CreditLocalData>.data.wechatId));
@@ -153,8 +152,7 @@ namespace Ixberex
                 }
                 TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("click_withdraw", "withdraw");
 
-                // The chosen item index is passed on as the mission id the confirm and commit
-                // panels read.
+                // The chosen item index is passed on to the confirm and commit panels.
                 TMonoSingleton<UIMgr>.S.OpenTopPanel<CreditUI>(CreditUI.CreditWithdrawConfirmPanel, null, m_CurItem.index);
             }
         }
