@@ -69,7 +69,7 @@ namespace Ixberex
         /// </summary>
         bool IsResponeseCodeOk(int code, string msg)
         {
-            if (code == 0)
+            if (code == (int)CreditResponseDataCode.CODE_OK)
             {
                 return true;
             }
@@ -540,7 +540,7 @@ namespace Ixberex
 			// store data stays unchanged; the optional handler gets every reply.
 			m_HttpHandler.RetrieveUserData(DataClassHandler<CreditLocalData>.data.userId, DataClassHandler<CreditLocalData>.data.creditServerStoreData.GetStoreKey(), data =>
 			{
-				if (data != null && data.code == 0)
+				if (data != null && data.code == (int)CreditResponseDataCode.CODE_OK)
 				{
 					DataClassHandler<CreditLocalData>.data.creditServerStoreData.UpdateInfo(data);
 				}
