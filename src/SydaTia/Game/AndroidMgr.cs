@@ -13,9 +13,9 @@ namespace SydaTia.Game
 		public string GetAndroidID()
 		{
 			AndroidJavaClass javaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-			AndroidJavaObject obj = javaClass.GetStatic<AndroidJavaObject>("currentActivity").Call<AndroidJavaObject>("getContentResolver", new object[0]);
-			AndroidJavaClass dewice = new AndroidJavaClass("android.provider.Settings$Secure");
-			return dewice.CallStatic<string>("getString", obj, "android_id");
+			AndroidJavaObject contentResolver = javaClass.GetStatic<AndroidJavaObject>("currentActivity").Call<AndroidJavaObject>("getContentResolver", new object[0]);
+			AndroidJavaClass settingsSecure = new AndroidJavaClass("android.provider.Settings$Secure");
+			return settingsSecure.CallStatic<string>("getString", contentResolver, "android_id");
 		}
 
 		public void test()
