@@ -184,7 +184,7 @@ namespace SydaTia.Game
 				System.Action<Texture2D> myaction = m_texture =>{
 					if(m_texture != null)
 					{
-						rawImage.texture = (Texture)m_texture;
+						rawImage.texture = m_texture;
 					}
 				};
 				string customname = userurl.GetHashCode().ToString();
