@@ -132,7 +132,7 @@ namespace SydaTia.Game
 
         private void OnClick(int key, params object[] param)
         {
-            if (UIMgr.S.FindTopPanel<int>() == 400021)
+            if (UIMgr.S.FindTopPanel<int>() == (int)CreditUI.CreditMixAdDisplayPanel)
                 return;
             // Only the top banner hides itself when clicked. The bottom banner stays.
             if (m_CuurrentView != null && m_AdViewFake != null && m_CuurrentView == m_AdViewFake)
