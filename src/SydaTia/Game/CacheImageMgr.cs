@@ -9,7 +9,7 @@ namespace SydaTia.Game
 	public class CacheImageMgr : TSingleton<CacheImageMgr>
 	{
 		string path = Application.persistentDataPath;
-		string name = "{0}.png";
+		string fileNameFormat = "{0}.png";
 
 		public override void OnSingletonInit()
 		{
@@ -27,7 +27,7 @@ namespace SydaTia.Game
 			{
 				// The cache file is keyed by identifyId, not the url, so two urls with the same id
 				// share one file.
-				if (!IsExistTexture(string.Format(name,identifyId)))
+				if (!IsExistTexture(string.Format(fileNameFormat,identifyId)))
 				{
 					LoadNetWorkTexture(url, identifyId, action);
 				}
@@ -42,7 +42,7 @@ namespace SydaTia.Game
 		{
 			// Reads the whole cached PNG into memory; LoadImage resizes the 50x50 placeholder
 			// texture to the image's real size.
-			FileStream fs = new FileStream (Path.Combine(path, string.Format(name,identifyId)), FileMode.Open, FileAccess.Read);
+			FileStream fs = new FileStream (Path.Combine(path, string.Format(fileNameFormat,identifyId)), FileMode.Open, FileAccess.Read);
 			fs.Seek (0, SeekOrigin.Begin);
 			var bytes = new byte[fs.Length];
 			fs.Read (bytes, 0, (int)fs.Length);
@@ -73,7 +73,7 @@ namespace SydaTia.Game
 				{
 					// The texture is written to disk before callbacks run, so later calls find it
 					// locally.
-					SaveTex2Local (string.Format(name, identifyId), tex);
+					SaveTex2Local (string.Format(fileNameFormat, identifyId), tex);
 					if(m_DicNetCache.ContainsKey(url))
 					{
 						for(int i =0;i<m_DicNetCache[url].Count;i++)
@@ -98,9 +98,9 @@ namespace SydaTia.Game
 			return File.Exists(GetPathByName(name));
 		}
 
-		public string GetPathByName(string nam)
+		public string GetPathByName(string name)
 		{
-			return Path.Combine(path, nam);
+			return Path.Combine(path, name);
 		}
 
 		public void SaveTex2Local(string name, Texture2D tex)
@@ -147,7 +147,7 @@ namespace SydaTia.Game
 				var customname = userurl.GetHashCode ().ToString ();
 				// When no cached picture exists for this user, the stored login player name is
 				// cleared.
-				if(!IsExistTexture(string.Format(name,customname)))
+				if(!IsExistTexture(string.Format(fileNameFormat,customname)))
 				{
 					PlayerPrefs.SetString("fb_record_login_player_name", "");
 				}
