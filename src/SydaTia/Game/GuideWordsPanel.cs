@@ -49,11 +49,11 @@ namespace SydaTia.Game
             if (args.Length > 4)
             {
                 m_ImgGuideHand.gameObject.SetActive(true);
-                var node = (args[4] as IUINodeFinder).FindNode() as RectTransform;
-                var node2 = (args[5] as IUINodeFinder).FindNode() as RectTransform;
-                m_ImgGuideHand.transform.position = node.position;
+                var startNode = (args[4] as IUINodeFinder).FindNode() as RectTransform;
+                var endNode = (args[5] as IUINodeFinder).FindNode() as RectTransform;
+                m_ImgGuideHand.transform.position = startNode.position;
                 // Loops forever, jumping back to the start node every second.
-                m_ImgGuideHand.transform.DOMove(node2.position, 1).SetEase(Ease.Linear).SetLoops(-1, LoopType.Restart);
+                m_ImgGuideHand.transform.DOMove(endNode.position, 1).SetEase(Ease.Linear).SetLoops(-1, LoopType.Restart);
             }
         }
 
