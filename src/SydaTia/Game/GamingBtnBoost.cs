@@ -44,8 +44,8 @@ namespace SydaTia.Game
             // With no parameters the duration is 0, so the button starts in the idle state until
             // an OnBoost event carries a duration.
             HandleBoost(0);
-            string str = m_ParticleSystem.transform.GetComponent<Renderer>().material.shader.name;
-            m_ParticleSystem.transform.GetComponent<Renderer>().material.shader = Shader.Find(str);
+            string shaderName = m_ParticleSystem.transform.GetComponent<Renderer>().material.shader.name;
+            m_ParticleSystem.transform.GetComponent<Renderer>().material.shader = Shader.Find(shaderName);
             m_ParticleSystem.Stop();
         }
         
@@ -72,9 +72,9 @@ namespace SydaTia.Game
 
                 // The callback gets the tick count. For example, duration 30 shows 30, then 29
                 // after one second, and so on down to 0.
-                m_CdTime = TMonoSingleton<Timer>.S.Post2Really((a) =>
+                m_CdTime = TMonoSingleton<Timer>.S.Post2Really((count) =>
                 {                 
-                    SetCdTxt(cdtime - a);                
+                    SetCdTxt(cdtime - count);                
                 }, 1.0f, cdtime);
 
                 m_BtnBg.interactable = false;           
