@@ -98,7 +98,7 @@ namespace SydaTia.Game
             if (Input.GetMouseButtonUp(0))
             {
                 m_HasDown = false;
-                var ret = CheckIsTouchInTarget();
+                CheckIsTouchInTarget();
                 OnClickUpOnTarget();
             }
         }
