@@ -34,7 +34,7 @@ namespace SydaTia.Game
         /// <summary>
         /// The double ad was watched: its reward is paid again, once.
         /// </summary>
-        public void OnPropertyAdFinishSuccess(bool click)
+        public void OnPropertyAdFinishSuccess(bool watched)
         {
             if (m_Holder != null)
             {
