@@ -159,10 +159,10 @@ namespace SydaTia.Game
 		{
 			if (!string.IsNullOrEmpty(userurl)) 
 			{
-				System.Action<Texture2D> myaction = m_texture =>{
-					if(m_texture != null)
+				System.Action<Texture2D> myaction = texture =>{
+					if(texture != null)
 					{
-						Sprite gameButtonSprite = Sprite.Create(m_texture, new Rect(0.0f, 0.0f, m_texture.width, m_texture.height),Vector2.zero);
+						Sprite gameButtonSprite = Sprite.Create(texture, new Rect(0.0f, 0.0f, texture.width, texture.height),Vector2.zero);
 						image.sprite = gameButtonSprite;
 						if(nativesize)
 						{
@@ -181,10 +181,10 @@ namespace SydaTia.Game
 		{
 			if (!string.IsNullOrEmpty(userurl)) 
 			{
-				System.Action<Texture2D> myaction = m_texture =>{
-					if(m_texture != null)
+				System.Action<Texture2D> myaction = texture =>{
+					if(texture != null)
 					{
-						rawImage.texture = m_texture;
+						rawImage.texture = texture;
 					}
 				};
 				string customname = userurl.GetHashCode().ToString();
