@@ -38,9 +38,9 @@ namespace SydaTia.Game
                     string[] infos = value.Split(',');
                     if (infos.Length == 3)
                     {
-                        m_Name = infos[0].ToString();
-                        m_Phone = infos[1].ToString();
-                        m_Adress = infos[2].ToString();
+                        m_Name = infos[0];
+                        m_Phone = infos[1];
+                        m_Adress = infos[2];
 
                         TSingleton<EventSystem>.S.Send<CreditEventID>(CreditEventID.OnCreditStoreDataChange);
                         SetDataDirty();
