@@ -203,18 +203,18 @@ namespace SydaTia.Game
             // of opening the rules.
             if (GameplayMgr.m_IsCheatModule)
             {
-                var newSlot = DataClassHandler<PlayerInfoData>.data.SetSlotItemData(0, (int)DataClassHandler<PlayerInfoData>.data.maxLevel + 1, true);
+                var newMaxLvl = DataClassHandler<PlayerInfoData>.data.SetSlotItemData(0, (int)DataClassHandler<PlayerInfoData>.data.maxLevel + 1, true);
                 // Only levels 1 to 20 get the unlock flow; level 2 additionally shows the guide
                 // property panel with its unlock prize.
-                if (newSlot > 0&&newSlot<=20)
+                if (newMaxLvl > 0&&newMaxLvl<=20)
                 {
-                   var item = TDUpgradeItemTable.GetLvlItem(newSlot);
-                   if(newSlot==2)
+                   var item = TDUpgradeItemTable.GetLvlItem(newMaxLvl);
+                   if(newMaxLvl==2)
                    {
-                        var unlockitem = PlayerInfoMgr.GetUpgradeItemData(newSlot);
+                        var unlockitem = PlayerInfoMgr.GetUpgradeItemData(newMaxLvl);
                         TMonoSingleton<UIMgr>.S.OpenTopPanel<UIID>(UIID.GuidePropertyPanel, parms: new object[] { item.icon, unlockitem.GetUnlockPrize() });
                     }
-                   TSingleton<CreditServerMgr>.S.MissionSubmit(string.Format("{0}{1}", "newpig_", newSlot), multiple: 1);
+                   TSingleton<CreditServerMgr>.S.MissionSubmit(string.Format("{0}{1}", "newpig_", newMaxLvl), multiple: 1);
                    TSingleton<EventSystem>.S.Send(EventID.OnNewMaxLvl);
                 }
                 TSingleton<EventSystem>.S.Send(CreditEventID.OnCreditTaskTrigger, CreditTaskType.CheckPlayCount);
