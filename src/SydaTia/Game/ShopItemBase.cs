@@ -68,11 +68,11 @@ namespace SydaTia.Game
 
         private void RefreshUI()
         {
-            TDUnlockLevelData TDUnlockLevelData = TDUnlockLevelTable.GetData((int)DataClassHandler<PlayerInfoData>.data.maxLevel);
+            TDUnlockLevelData unlockData = TDUnlockLevelTable.GetData((int)DataClassHandler<PlayerInfoData>.data.maxLevel);
             // An item can be bought only when its level is at or below `level_Buy_Cash` for the
             // player's highest level reached. For example, if that limit is 5, levels 1 to 5 are
             // open and level 6 and above are locked.
-            if (TDUnlockLevelData.level_Buy_Cash >= m_Conf.level)
+            if (unlockData.level_Buy_Cash >= m_Conf.level)
             {
                 ModifyEffect(0.0f);
                 m_TxtBuy.text = BigIntToShortHelper.BigToShortString(PlayerInfoMgr.GetBuyGasPrice(m_Conf.level), "", BigIntToShortHelper.ShortType.ShortLine);
@@ -117,8 +117,8 @@ namespace SydaTia.Game
         void OnClickBuy()
         {
             TMonoSingleton<AudioMgr>.S.PlaySound(TDConstTable.QueryString(ConstType.SOUND_DEFAULT_BUTTON,""));
-            TDUnlockLevelData TDUnlockLevelData = TDUnlockLevelTable.GetData((int)DataClassHandler<PlayerInfoData>.data.maxLevel);
-            if (TDUnlockLevelData.level_Buy_Cash >= m_Conf.level)
+            TDUnlockLevelData unlockData = TDUnlockLevelTable.GetData((int)DataClassHandler<PlayerInfoData>.data.maxLevel);
+            if (unlockData.level_Buy_Cash >= m_Conf.level)
             {
                 m_Data?.GetHandler().ProcessGasClickAction();
                 // The price text is re-read after the purchase because the price can change once
