@@ -48,11 +48,11 @@ namespace SydaTia.Game
                 TDPartTimeActivity conf = TDPartTimeActivityTable.dataList[i];
                 if (!GetDicItemData().ContainsKey(conf.id))
                 {
-                    PartItemData message = new PartItemData();
-                    message.SetDirtyRecorder(m_Recorder);
-                    message.BindConf(conf);
-                    GetDicItemData().TryAddKey(message.m_Id, message);
-                    m_LstPartItemData.Add(message);
+                    PartItemData itemData = new PartItemData();
+                    itemData.SetDirtyRecorder(m_Recorder);
+                    itemData.BindConf(conf);
+                    GetDicItemData().TryAddKey(itemData.m_Id, itemData);
+                    m_LstPartItemData.Add(itemData);
                     SetDataDirty();
                 }
                 else
