@@ -70,8 +70,7 @@ namespace SydaTia.Game
 			// The offset is for the current local time, so daylight saving follows the device's
 			// present rule.
 			var t = System.TimeZoneInfo.Local.GetUtcOffset(System.DateTime.Now);  //获取当前时区和UTC时间的差距。
-			var dt = Utc2DateTime().AddSeconds(t.TotalSeconds); //当前时区
-			return dt;
+			return Utc2DateTime().AddSeconds(t.TotalSeconds); //当前时区
 		}
 
 		public string FormatDateTime(System.DateTime time)
