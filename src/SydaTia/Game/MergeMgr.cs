@@ -45,7 +45,7 @@ namespace SydaTia.Game
 
         private float m_Time;
         private bool m_IsInit = false;
-        private float m_TempTime;
+        private float m_CurProfitTime;
 
         public void Init()
         {
@@ -69,8 +69,8 @@ namespace SydaTia.Game
         {
             if (!m_IsInit) { return; }
             // m_ProfitTime stays 1 until Init reads GAS_DURATION.
-            m_TempTime = DataClassHandler<GameInfoData>.data.IsBoost() ? m_ProfitTime * 0.5f : m_ProfitTime;
-            if (Time.time - m_Time >= m_TempTime)
+            m_CurProfitTime = DataClassHandler<GameInfoData>.data.IsBoost() ? m_ProfitTime * 0.5f : m_ProfitTime;
+            if (Time.time - m_Time >= m_CurProfitTime)
             {
                 m_Time = Time.time;
                 OnProfitTimerCount(0);
@@ -283,9 +283,9 @@ namespace SydaTia.Game
                 for (int i = 0; i < dataReceive.data.Count; i++) {
                     string type = dataReceive.data[i].limit_type;
                     if (type == "global") {
-                        TDUpgradeItem newThing = TDUpgradeItemTable.GetServerItem(dataReceive.data[i].id);
-                        if (newThing != null) {
-                            MergeItemData info = PlayerInfoMgr.GetUpgradeItemData(newThing.level);
+                        TDUpgradeItem conf = TDUpgradeItemTable.GetServerItem(dataReceive.data[i].id);
+                        if (conf != null) {
+                            MergeItemData info = PlayerInfoMgr.GetUpgradeItemData(conf.level);
                             if(info != null) {
                                 info.SetUnlockPrize((int)dataReceive.data[i].bonus);
                             }
