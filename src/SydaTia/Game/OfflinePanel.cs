@@ -32,16 +32,16 @@ namespace SydaTia.Game
             // Without an argument m_Reward keeps its previous value, which is still paid on close.
             if(args!=null&&args.Length>0)
             {
-                var data = long.Parse(args[0].ToString());
+                var seconds = long.Parse(args[0].ToString());
                 // Offline seconds are capped at 21600 (6 hours).
-                if(data>60*60*6)
+                if(seconds>60*60*6)
                 {
-                    data = 60 * 60 * 6;//6小时上限
+                    seconds = 60 * 60 * 6;//6小时上限
                 }
                 // Profit is recalculated first so curProfit reflects the current board.
                 TSingleton<MergeMgr>.S.CalcCurProfit();
                 // Half of full profit per second, e.g. 100 per second over 3600 s gives 180000.
-                m_Reward = TSingleton<MergeMgr>.S.curProfit * data / 2;
+                m_Reward = TSingleton<MergeMgr>.S.curProfit * seconds / 2;
                 m_TxtReward.text = string.Format("+{0}铜钱",BigIntToShortHelper.BigToShortString(m_Reward));
             }
         }
