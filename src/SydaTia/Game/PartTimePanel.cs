@@ -71,7 +71,7 @@ namespace SydaTia.Game
                 // The timer passes the elapsed ticks, so the label shows offset minus elapsed;
                 // with offset 90, tick 30 shows 60 seconds left.
                 m_CDTime = TMonoSingleton<Timer>.S.Post2Really(
-					(int a) =>ShowCD(offset - a),
+					(int elapsed) =>ShowCD(offset - elapsed),
 					1,offset);
 				var tableData = DataClassHandler<PartTimeData>.data.GetDicItemData()[executeKey].GetConf();
 				SetBg(tableData.nameBg,tableData.nameQian,tableData.nameHou);
