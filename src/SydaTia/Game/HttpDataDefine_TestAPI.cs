@@ -27,11 +27,11 @@ namespace SydaTia.Game {
             var resultDict = MiniJSON.Json.Deserialize(json) as Dictionary<string, object>;
 
             userToken = resultDict["userToken"].ToString();
-            var infoDict = resultDict["userData"] as List<object>;
+            var userData = resultDict["userData"] as List<object>;
             infoList = new List<keyValue>();
-            for (int i = 0; i < infoDict.Count; i++)
+            for (int i = 0; i < userData.Count; i++)
             {
-                infoList.Add(new keyValue(infoDict[i] as Dictionary<string, object>));
+                infoList.Add(new keyValue(userData[i] as Dictionary<string, object>));
             }
 
 
@@ -70,12 +70,12 @@ namespace SydaTia.Game {
             // list empty.
             var resultDict = MiniJSON.Json.Deserialize(json) as Dictionary<string, object>;
 
-            var goodList = resultDict["game_lists"] as List<object>;
-            if (goodList != null && goodList.Count > 0)
+            var gameList = resultDict["game_lists"] as List<object>;
+            if (gameList != null && gameList.Count > 0)
             {
-                for (int i = 0; i < goodList.Count; i++)
+                for (int i = 0; i < gameList.Count; i++)
                 {
-                    var temp = goodList[i] as Dictionary<string, object>;
+                    var temp = gameList[i] as Dictionary<string, object>;
                     Game_Info_Data itemData = new Game_Info_Data();
 
                     // The icon is read from the square variant of the field.
