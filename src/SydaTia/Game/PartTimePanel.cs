@@ -26,7 +26,7 @@ namespace SydaTia.Game
 		//物体相关
 		[SerializeField] GameObject m_ObjDesc;
 		[SerializeField] GameObject m_ObjCD;
-		int m_CDTime = -1;
+		int m_CDTimerId = -1;
 		int m_CDMaxTimes;
 		//item列表群
 		[SerializeField] PartTimeGroup m_PartTimeGroup;
@@ -70,7 +70,7 @@ namespace SydaTia.Game
 
                 // The timer passes the elapsed ticks, so the label shows offset minus elapsed;
                 // with offset 90, tick 30 shows 60 seconds left.
-                m_CDTime = TMonoSingleton<Timer>.S.Post2Really(
+                m_CDTimerId = TMonoSingleton<Timer>.S.Post2Really(
 					(int elapsed) =>ShowCD(offset - elapsed),
 					1,offset);
 				var tableData = DataClassHandler<PartTimeData>.data.GetDicItemData()[executeKey].GetConf();
@@ -113,17 +113,17 @@ namespace SydaTia.Game
 			// the items and this panel can refresh.
 			if(time<=0)
 			{
-				m_CDTime = -1;
+				m_CDTimerId = -1;
 				TSingleton<EventSystem>.S.Send<PartTimeEventId> (PartTimeEventId.PartItemChange);
 			}
 		}
 
 		private void CancleCD()
 		{
-			if(m_CDTime != -1)
+			if(m_CDTimerId != -1)
 			{
-				TMonoSingleton<Timer>.S.Cancel(m_CDTime);
-				m_CDTime = -1;
+				TMonoSingleton<Timer>.S.Cancel(m_CDTimerId);
+				m_CDTimerId = -1;
 			}
 		}
 
