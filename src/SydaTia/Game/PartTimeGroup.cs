@@ -23,9 +23,9 @@ namespace SydaTia.Game
             panel.RegisterEvent<PartTimeEventId>(PartTimeEventId.PartItemChange, UpdateItems);
             for (int i = 0; i < TDPartTimeActivityTable.count; i++)
             {
-                GameObject obj = Instantiate(m_ItemBase.gameObject);
-                obj.transform.SetParent(m_ItemBase.transform.parent, false);
-                PartTimeItem item = obj.GetComponent<PartTimeItem>();
+                GameObject clone = Instantiate(m_ItemBase.gameObject);
+                clone.transform.SetParent(m_ItemBase.transform.parent, false);
+                PartTimeItem item = clone.GetComponent<PartTimeItem>();
                 item.Init(DataClassHandler<PartTimeData>.data.GetDicItemData()[TDPartTimeActivityTable.dataList[i].id]);
                 m_LstItem.Add(item);
             }
