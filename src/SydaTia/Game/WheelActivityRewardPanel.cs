@@ -89,12 +89,12 @@ namespace SydaTia.Game
                 wheelData.AddItem(confData.pieceID, 1);
                 wheelData.AddRedeemItemData(m_RewardID, CustomExtensions.GetTimeStamp());
                 DataAnalysisMgr.S.CustomEvent("activity_fragment_video", "");
-                string isCommit = ActivityDataMgr.GetWheelActivityData().GetRemoteReward(confData.id);
+                string missionKey = ActivityDataMgr.GetWheelActivityData().GetRemoteReward(confData.id);
                 // The server is told only when this fragment makes the count exactly equal
                 // pieceNum, so it is reported once per completed set.
-                if (confData != null && !string.IsNullOrEmpty(isCommit) && confData.pieceNum == wheelData.GetDataByID(confData.pieceID).piece)
+                if (confData != null && !string.IsNullOrEmpty(missionKey) && confData.pieceNum == wheelData.GetDataByID(confData.pieceID).piece)
                 {
-                    CreditServerMgr.S.ReportCollectPrize(isCommit, data => { }
+                    CreditServerMgr.S.ReportCollectPrize(missionKey, data => { }
                     );
                 }
             }, "Reward0");

@@ -81,10 +81,10 @@ namespace SydaTia.Game
                 m_Btn.GetComponent<Image>().sprite = TMonoSingleton<GameplayMgr>.S.ResLoader.FindSprite("RedeemSpritesData", "gn_duihuan_wufa");
                 m_Btn.enabled = false;
             }
-            string isCommit = ActivityDataMgr.GetWheelActivityData().GetRemoteReward(m_Conf.id);
+            string missionKey = ActivityDataMgr.GetWheelActivityData().GetRemoteReward(m_Conf.id);
             // Without a remote reward key there is no server stock to ask for, so stock shows as
             // 0.
-            if (string.IsNullOrEmpty(isCommit))
+            if (string.IsNullOrEmpty(missionKey))
             {
                 if (m_TxtNum != null)
                 {
@@ -93,7 +93,7 @@ namespace SydaTia.Game
             }
             else
             {
-                CreditServerMgr.S.HandleActivityStatus(isCommit, dataReceive => {
+                CreditServerMgr.S.HandleActivityStatus(missionKey, dataReceive => {
                     if (dataReceive != null && dataReceive.code == 0)
                     {
                         if(m_TxtNum != null)
@@ -108,10 +108,10 @@ namespace SydaTia.Game
 
         void OnClickBtn()
         {
-            string isCommit = ActivityDataMgr.GetWheelActivityData().GetRemoteReward(m_Conf.id);
+            string missionKey = ActivityDataMgr.GetWheelActivityData().GetRemoteReward(m_Conf.id);
             // Redeeming requires both a remote key and a full fragment set. The same checks as
             // SetData are repeated here because the data may have changed since the row was drawn.
-            if (string.IsNullOrEmpty(isCommit))
+            if (string.IsNullOrEmpty(missionKey))
             {
                 return;
             }
@@ -120,7 +120,7 @@ namespace SydaTia.Game
             {
                 return;
             }
-            CreditServerMgr.S.HandleActivityStatus(isCommit, dataReceive =>
+            CreditServerMgr.S.HandleActivityStatus(missionKey, dataReceive =>
             {
                 // A second tap before the reply finds the set already paid out by the first.
                 if (m_Data.piece < m_Conf.pieceNum)

@@ -152,9 +152,9 @@ namespace SydaTia.Game
             }
             TDWheelActivityReward rewardConf = TDWheelActivityRewardTable.GetData(reward);
             CreditServerMgr.S.HttpHandler.MissionSubmit(DataClassHandler<CreditLocalData>.data.userId, rewardConf.checkMission,
-                dataReceive2 =>
+                submitData =>
                 {
-                    if (dataReceive2 != null && dataReceive2.code == 0)
+                    if (submitData != null && submitData.code == 0)
                     {
                         int pieceID = rewardConf.pieceID;
                         int pieceNum = rewardConf.pieceNum;
@@ -163,14 +163,14 @@ namespace SydaTia.Game
                         // stock decides whether the prize may be given.
                         if (pieceData != null && pieceData.piece >= pieceNum - 1)
                         {
-                            string isCommit = ActivityDataMgr.GetWheelActivityData().GetRemoteReward(rewardConf.id);
-                            if (!string.IsNullOrEmpty(isCommit))
+                            string missionKey = ActivityDataMgr.GetWheelActivityData().GetRemoteReward(rewardConf.id);
+                            if (!string.IsNullOrEmpty(missionKey))
                             {
                                 // The prize is withheld by default and restored only if the server
                                 // confirms remaining collect stock.
-                                int tempRewatd = reward;
+                                int withheldReward = reward;
                                 reward = NOREWARD;
-                                CreditServerMgr.S.HandleActivityStatus(isCommit, dataReceive =>
+                                CreditServerMgr.S.HandleActivityStatus(missionKey, dataReceive =>
                                 {
                                     if (dataReceive != null && dataReceive.code == 0)
                                     {
@@ -181,7 +181,7 @@ namespace SydaTia.Game
                                             // confirmed prize instead.
                                             if (coroutineMethod != null)
                                             {
-                                                reward = tempRewatd;
+                                                reward = withheldReward;
                                                 StopCoroutine(coroutineMethod);
                                                 StartCoroutine(SetHighIndex(GetIndexReward(reward)));
                                             }
