@@ -67,14 +67,14 @@ namespace SydaTia.Game
         /// </summary>
         public void CheckKey(string remoteKey)
         {
-            List<string> watiles = Helper.String2ListString(remoteKey, "|");
-            if (watiles.Count < 5)
+            List<string> fields = Helper.String2ListString(remoteKey, "|");
+            if (fields.Count < 5)
             {
                 return;
             }
 
             m_lstRemoteReward.Clear();
-            List<string> rewards = Helper.String2ListString(watiles[3], "!");
+            List<string> rewards = Helper.String2ListString(fields[3], "!");
             for (int i = 0; i< rewards.Count; i++)
             {
                 List<string> tempstrs = Helper.String2ListString(rewards[i], "-");
@@ -87,13 +87,13 @@ namespace SydaTia.Game
                 m_lstRemoteReward.Add(data);
             }
 
-            m_Index = int.Parse(watiles[4]);
+            m_Index = int.Parse(fields[4]);
 
-            string activityKey = watiles[0];
+            string activityKey = fields[0];
             if (string.Equals(activityKey, this.atciviyKey)) { return; }
             this.atciviyKey = activityKey;
-            this.startTime = watiles[1];
-            this.endTime = watiles[2];
+            this.startTime = fields[1];
+            this.endTime = fields[2];
             CheckTime();
             ResetDailyData();
             ResetActivityData();
