@@ -55,13 +55,13 @@ namespace SydaTia.Game
             if (m_IsInitPool)
                 return;
             m_IsInitPool = true;
-            GameObject tipsMsgItemi = null;
+            GameObject tipsPrefab = null;
             for (int i = 0; i < Enum.GetValues(typeof(TipsType)).Length; i++)
             {
-                tipsMsgItemi = Resources.Load("UI/Panels/TipsPanel" + "/" + GetNameByType((TipsType)i)) as GameObject;
-                if (tipsMsgItemi != null)
+                tipsPrefab = Resources.Load("UI/Panels/TipsPanel" + "/" + GetNameByType((TipsType)i)) as GameObject;
+                if (tipsPrefab != null)
                 {
-                    TMonoSingleton<GameObjectPoolMgr>.S.AddPool(GetNameByType((TipsType)i), tipsMsgItemi, 20, 5);
+                    TMonoSingleton<GameObjectPoolMgr>.S.AddPool(GetNameByType((TipsType)i), tipsPrefab, 20, 5);
                 }
             }
         }
