@@ -16,12 +16,12 @@ namespace SydaTia.Game
 
         private int m_Interval = 40;
         [SerializeField] private Button m_BtnRocket;
-        private float m_Times;
+        private float m_LastTime;
         protected void Awake()
         {
             m_Mover.Pause();
             m_BtnRocket.onClick.AddListener(OnClickBtn);
-            m_Times = Time.time;
+            m_LastTime = Time.time;
             m_Mover.OneWayFinished += EndMove;
             var name =  m_Particle.transform.GetComponent<Renderer>().material.shader.name;
             // The particle material's shader is assigned again by looking it up under its own
@@ -32,9 +32,9 @@ namespace SydaTia.Game
 
         private void Update()
         {
-            if (Time.time - m_Times > m_Interval)
+            if (Time.time - m_LastTime > m_Interval)
             {
-                m_Times = Time.time;
+                m_LastTime = Time.time;
                 // After more than five launches the rocket effectively stops appearing, because
                 // the interval becomes a million seconds.
                 if (ActivityDataMgr.RocketUpTimes() > 5)
@@ -42,7 +42,7 @@ namespace SydaTia.Game
                     m_Interval = 1000000;
                     return;
                 }
-                m_Interval = CalCuShowTime();
+                m_Interval = CalcShowInterval();
                 StartMove();
             }
         }
@@ -75,7 +75,7 @@ namespace SydaTia.Game
             gameObject.SetLocalPos(new Vector3(-10000, 10000, 10000));
         }
 
-        private int CalCuShowTime()
+        private int CalcShowInterval()
         {
             return Random.Range(45, 75);
         }
