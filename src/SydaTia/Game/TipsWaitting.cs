@@ -18,7 +18,7 @@ namespace SydaTia.Game
         /// <summary>
         /// Id of the repeating timer, or -1 when none is running.
         /// </summary>
-        int m_Timers = -1;
+        int m_Timer = -1;
  
         protected override void Awake()
         {
@@ -40,7 +40,7 @@ namespace SydaTia.Game
 
             SetChildRot(0);
             // SetChildRot runs once now and then on the timer every 2.4s.
-            m_Timers = TMonoSingleton<Timer>.S.Post2Scale(SetChildRot, 2.4f, -1);
+            m_Timer = TMonoSingleton<Timer>.S.Post2Scale(SetChildRot, 2.4f, -1);
         }
 
         void DOKillChildTrs()
@@ -53,16 +53,16 @@ namespace SydaTia.Game
 
         void CancleTimer()
         {
-            if(m_Timers != -1)
+            if(m_Timer != -1)
             {
-                 Timer.S.Cancel(m_Timers);
-                 m_Timers = -1;
+                 Timer.S.Cancel(m_Timer);
+                 m_Timer = -1;
             }
            
         }
 
 
-        void SetChildRot(int a)
+        void SetChildRot(int count)
         {
             float mDelay = 0f;
             DOKillChildTrs();
