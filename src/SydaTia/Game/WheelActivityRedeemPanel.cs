@@ -60,7 +60,7 @@ namespace SydaTia.Game
             UnRegisterAllEvent();
         }
 
-        private void RefreshData(int key,params System.Object[] paem)
+        private void RefreshData(int key,params System.Object[] args)
         {
             // The row count is always the full reward table size; each row reads its own state in
             // WheelRedeemItem.
