@@ -44,9 +44,7 @@ namespace SydaTia.Game
             OriginChildY = m_TipsMsgPanel.transform.rectTransform().rect.y;
 
             // parm must hold at least two entries; parm[1] is the text shown.
-            string name = parm[1].ToString();
-
-            m_TxtSum.text = name;
+            m_TxtSum.text = parm[1].ToString();
 
             HandleMove();
         }
