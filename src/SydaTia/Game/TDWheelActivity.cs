@@ -43,7 +43,6 @@ namespace SydaTia.Game
 			for (int i = 0; i < values.Count; i++)
 			{
 				List<int> vals = Helper.String2ListInt(values[i], ",");
-				int id = vals[0];
 				int weight = vals[1];
 
 				total += weight;
