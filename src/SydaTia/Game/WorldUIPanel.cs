@@ -35,18 +35,18 @@ namespace SydaTia.Game
         // 弹出燃料
         public WorldUI_PopGas AllocateGas(Transform target, string str)
         {
-            var _t = TMonoSingleton<GameObjectPoolMgr>.S.Allocate("PopGas");
+            var popObj = TMonoSingleton<GameObjectPoolMgr>.S.Allocate("PopGas");
             // Parenting to target first makes the (-10, 100) offset relative to target.
-            _t.transform.SetParent(target);
-            _t.transform.localScale = Vector3.zero;
-            _t.transform.localEulerAngles = Vector3.zero;
-            _t.transform.localPosition = new Vector3(-10, 100, 0);
-            var _panel = _t.GetComponent<WorldUI_PopGas>();
-            _panel.Show(str);
+            popObj.transform.SetParent(target);
+            popObj.transform.localScale = Vector3.zero;
+            popObj.transform.localEulerAngles = Vector3.zero;
+            popObj.transform.localPosition = new Vector3(-10, 100, 0);
+            var popGas = popObj.GetComponent<WorldUI_PopGas>();
+            popGas.Show(str);
             // SetParent keeps the world position, so the pop-up stays above target but no longer
             // follows it; target must have a parent.
-            _t.transform.SetParent(target.parent.transform);
-            return _panel;
+            popObj.transform.SetParent(target.parent.transform);
+            return popGas;
         }
 
         public void HideGas(WorldUI_PopGas handler)
@@ -56,16 +56,16 @@ namespace SydaTia.Game
 
         public WorldUI_PopCoin  AllocateCoin(Vector3 localPos,int count)
         {
-            var _t = TMonoSingleton<GameObjectPoolMgr>.S.Allocate("PopCoin");
+            var popObj = TMonoSingleton<GameObjectPoolMgr>.S.Allocate("PopCoin");
             // Coins share the template's parent, so localPos is in that parent's space.
-            _t.transform.parent = m_Coin.transform.parent;
-            _t.transform.localScale = Vector3.zero;
-            _t.transform.localEulerAngles = Vector3.zero;
-            _t.transform.localPosition = localPos;
-            var _panel = _t.GetComponent<WorldUI_PopCoin>();
+            popObj.transform.parent = m_Coin.transform.parent;
+            popObj.transform.localScale = Vector3.zero;
+            popObj.transform.localEulerAngles = Vector3.zero;
+            popObj.transform.localPosition = localPos;
+            var popCoin = popObj.GetComponent<WorldUI_PopCoin>();
             // The displayed and submitted reward is GetDailyDrop's result, not count itself.
-            _panel.Show(TSingleton<RewardStepControl>.S.GetDailyDrop(count));
-            return _panel;
+            popCoin.Show(TSingleton<RewardStepControl>.S.GetDailyDrop(count));
+            return popCoin;
         }
 
         public void HideCoin(WorldUI_PopCoin handler)
