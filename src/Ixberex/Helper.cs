@@ -12,10 +12,10 @@ namespace Ixberex
     {
         public static bool String2Bool(string value)
         {
-            int num;
-            if (int.TryParse(value, out num))
+            int number;
+            if (int.TryParse(value, out number))
             {
-                return num != 0;
+                return number != 0;
             }
             return bool.Parse(value);
         }
