@@ -18,7 +18,7 @@ namespace Ixberex
             public float nextTime;
             public int repeatCount;
             public int runCount;
-            public bool isReally;
+            public bool isRealtime;
         }
 
         private List<TimerItem> m_Items = new List<TimerItem>();
@@ -39,29 +39,29 @@ namespace Ixberex
             m_Items.RemoveAll(t => t.id == id);
         }
 
-        private int Post(Action<int> callback, float delay, int repeatCount, bool isReally)
+        private int Post(Action<int> callback, float delay, int repeatCount, bool isRealtime)
         {
             TimerItem item = new TimerItem();
             item.id = m_NextId++;
             item.callback = callback;
             item.interval = delay;
             item.repeatCount = repeatCount;
-            item.isReally = isReally;
-            item.nextTime = Now(isReally) + delay;
+            item.isRealtime = isRealtime;
+            item.nextTime = Now(isRealtime) + delay;
             m_Items.Add(item);
             return item.id;
         }
 
-        private static float Now(bool isReally)
+        private static float Now(bool isRealtime)
         {
-            return isReally ? Time.realtimeSinceStartup : Time.time;
+            return isRealtime ? Time.realtimeSinceStartup : Time.time;
         }
 
         private void Update()
         {
             foreach (TimerItem item in m_Items.ToArray())
             {
-                if (!m_Items.Contains(item) || Now(item.isReally) < item.nextTime)
+                if (!m_Items.Contains(item) || Now(item.isRealtime) < item.nextTime)
                 {
                     continue;
                 }
