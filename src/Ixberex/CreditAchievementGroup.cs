@@ -11,13 +11,13 @@ namespace Ixberex
             panel.RegisterEvent<CreditEventID>(CreditEventID.OnCreditTaskChecked, UpdateItems);
             int index = 0;
             // One item per achievement in map order; index counts from 0.
-            foreach (var i in DataClassHandler<CreditLocalData>.data.achievementData.GetAchieveMap().Values)
+            foreach (var task in DataClassHandler<CreditLocalData>.data.achievementData.GetAchieveMap().Values)
             {
                 var item = Instantiate(m_ItemBase.gameObject);
                 item.transform.parent = m_Scroll.content;
                 item.transform.ResetTrans();
                 m_ObjItems.Add(item);
-                item.GetComponent<CreditTaskItemBase>().UpdateItem(panel, i, index);
+                item.GetComponent<CreditTaskItemBase>().UpdateItem(panel, task, index);
                 index++;
             }
             // Base call comes last because it deactivates the template the loop clones.
