@@ -34,10 +34,10 @@ namespace Ixberex
 		protected override void OnPanelOpen(params object[] args)
 		{
 			TSingleton<CreditTaskMgr>.S.CheckAttended ();
-			int num = CalcParticipators ();
+			int participators = CalcParticipators ();
 			// The prize shown is 30 per participant, so 500 participants show 15000.
-			m_TxtPrizeTokens.text = (num * 30).ToString ();
-			m_TxtAttenders.text = TDCreditLanguageTable.GetFormat ("divide_participants") + num;
+			m_TxtPrizeTokens.text = (participators * 30).ToString ();
+			m_TxtAttenders.text = TDCreditLanguageTable.GetFormat ("divide_participants") + participators;
 			m_TxtTime.text = DateTime.Today.ToShortDateString();
 			m_BtnAttend.gameObject.SetActive (!DataClassHandler<CreditLocalData>.data.taskData.isJoined);
 			m_ObjAttended.SetActive (DataClassHandler<CreditLocalData>.data.taskData.isJoined);
