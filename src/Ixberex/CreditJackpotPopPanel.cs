@@ -24,19 +24,19 @@ namespace Ixberex
 			m_Reward = 0;
 			if (args != null && args.Length > 1)
 			{
-				int arg1 = int.Parse(args[0].ToString());
+				int pool = int.Parse(args[0].ToString());
 				float count = float.Parse(args[1].ToString());
 				// Anything below 1 is shown as one person, and fractions are cut off.
 				if(count < 1)
 				{
 					count = 1;
 				}
-				int arg2 = (int)count;
+				int participators = (int)count;
 				// The player's share of the pool.
-				m_Reward = arg1 / arg2;
+				m_Reward = pool / participators;
 
-				m_TxtPt.text = arg1.ToString ();
-				m_TxtMan.text = arg2.ToString ();
+				m_TxtPt.text = pool.ToString ();
+				m_TxtMan.text = participators.ToString ();
 				m_TxtReward.text = m_Reward.ToString ();
 			}
 		}
