@@ -394,14 +394,14 @@ namespace Ixberex
 		}
 
 		public void GetInviteRecord(string userId, bool withDetail, Action<CreditHttpPortData.Get_Invitation_Record.DataReceive> callback,
-			string date = "", int pageSize = 0,string aId = null)
+			string date = "", int pageSize = 0,string activityId = null)
 		{
 			var send = new CreditHttpPortData.Get_Invitation_Record.DataSend();
 			var query = GetCommonQueryBody();
 			query.Add(send.user_id, userId);
 			query.Add(send.with_detail, withDetail ? "1" : "0");
 			if(!string.IsNullOrEmpty(date)) query.Add(send.day, date);
-			if(!string.IsNullOrEmpty(aId)) query.Add(send.activity_id, aId);
+			if(!string.IsNullOrEmpty(activityId)) query.Add(send.activity_id, activityId);
 			if(pageSize > 0) query.Add(send.page_size, pageSize.ToString());
 
 			RestClient.Request(GetRequestHelper_Get("/invitation/api/v1/get_invitation_records", query))
