@@ -61,12 +61,12 @@ namespace Ixberex
 			});
 		}
 		
-		public void GetActivitysStatus(string prize_id, Action<CreditHttpPortData.Get_Prizes_Status.DataReceive> callback)
+		public void GetActivitysStatus(string prize_ids, Action<CreditHttpPortData.Get_Prizes_Status.DataReceive> callback)
 		{
 			var send = new CreditHttpPortData.Get_Prizes_Status.DataSend();
 
 			var query = GetCommonQueryBody();
-			query.Add(send.prize_ids,prize_id);
+			query.Add(send.prize_ids,prize_ids);
 			
 			RestClient.Request(GetRequestHelper_Get("/activity/api/v1/get_prizes_status", query)).Then(response =>
 			{
