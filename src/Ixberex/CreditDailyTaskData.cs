@@ -113,11 +113,11 @@ namespace Ixberex
 		/// <summary>
 		/// The shown number of participants only grows during the day.
 		/// </summary>
-		public void SetMaxAttenderNum(int num)
+		public void SetMaxAttenderNum(int count)
 		{
-			if(num > attenderNum)
+			if(count > attenderNum)
 			{
-				attenderNum = num;
+				attenderNum = count;
 				SetDataDirty();
 			}
 		}
