@@ -21,7 +21,7 @@ namespace Ixberex
         CreditJackpotPopPanel,
         CreditJackpotRulePanel,
         CreditAchievementPanel,
-        // GetPropertyPanel compares the top panel id with 400021 to keep the mix ad of this panel.
+        // GetPropertyPanel compares the top panel id with this one to keep the mix ad of this panel.
         CreditMixAdDisplayPanel = 400021,
     }
 
