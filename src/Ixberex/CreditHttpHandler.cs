@@ -464,7 +464,7 @@ namespace Ixberex
 						var data = JsonMapper.ToObject<CreditHttpPortData.Mission_Submit.DataReceive>(response.Text);
 						if (null != data && null != callback)
 						{
-							if (data.code != 0)
+							if (data.code != (int)CreditResponseDataCode.CODE_OK)
 							{
 								Log.e("data.code  = " + data.code + "  missionId = " + missionId);
 							}

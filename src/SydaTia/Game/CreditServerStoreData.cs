@@ -29,7 +29,7 @@ namespace SydaTia.Game
         /// </summary>
         public void UpdateInfo(CreditHttpPortData.Retrieve_Data.DataReceive data)
         {
-            if (data != null && data.code == 0 && data.data != null && data.data.key == m_StoreKey)
+            if (data != null && data.code == (int)CreditResponseDataCode.CODE_OK && data.data != null && data.data.key == m_StoreKey)
             {
                 string value = data.data.value;
 

@@ -213,7 +213,7 @@ namespace SydaTia.Game
                         missionKey, (CreditHttpPortData.Mission_Submit.DataReceive data) =>
                         {
                             TipsMgr.S.WaitingClose();
-                            if (data.code == 0 && data.data != null)
+                            if (data.code == (int)CreditResponseDataCode.CODE_OK && data.data != null)
                             {
                                 UIMgr.S.OpenTopPanel<TimeActUIID>(TimeActUIID.RewardPanel, null, this, PropertyType.Coin, data.data);
                             }

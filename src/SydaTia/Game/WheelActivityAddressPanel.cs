@@ -101,7 +101,7 @@ namespace SydaTia.Game
                            // the callback to build the "name,phone,address" string.
                            TSingleton<CreditServerMgr>.S.ReportClaimPrize(id, (claimData) =>
                            {
-                               if (claimData != null && claimData.code == 0)
+                               if (claimData != null && claimData.code == (int)CreditResponseDataCode.CODE_OK)
                                {
                                    string values = string.Format("{0},{1},{2}", m_InputName.text, m_InputPhone.text, m_InputAddress.text);
                                    TSingleton<CreditServerMgr>.S.StoreUserData(DataClassHandler<CreditLocalData>.data.creditServerStoreData.GetStoreKey(), values, (result) =>

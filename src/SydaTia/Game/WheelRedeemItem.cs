@@ -94,7 +94,7 @@ namespace SydaTia.Game
             else
             {
                 CreditServerMgr.S.HandleActivityStatus(missionKey, dataReceive => {
-                    if (dataReceive != null && dataReceive.code == 0)
+                    if (dataReceive != null && dataReceive.code == (int)CreditResponseDataCode.CODE_OK)
                     {
                         if(m_TxtNum != null)
                         {
@@ -127,7 +127,7 @@ namespace SydaTia.Game
                 {
                     return;
                 }
-                if (dataReceive != null && dataReceive.code == 0)
+                if (dataReceive != null && dataReceive.code == (int)CreditResponseDataCode.CODE_OK)
                 {
                     DataAnalysisMgr.S.CustomEvent("activity_redeem_reward", m_Conf.dotName);
                     // Zero or less remaining stock, or a failed request, both give the same

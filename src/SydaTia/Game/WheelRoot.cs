@@ -154,7 +154,7 @@ namespace SydaTia.Game
             CreditServerMgr.S.HttpHandler.MissionSubmit(DataClassHandler<CreditLocalData>.data.userId, rewardConf.checkMission,
                 submitData =>
                 {
-                    if (submitData != null && submitData.code == 0)
+                    if (submitData != null && submitData.code == (int)CreditResponseDataCode.CODE_OK)
                     {
                         int pieceID = rewardConf.pieceID;
                         int pieceNum = rewardConf.pieceNum;
@@ -172,7 +172,7 @@ namespace SydaTia.Game
                                 reward = NOREWARD;
                                 CreditServerMgr.S.HandleActivityStatus(missionKey, dataReceive =>
                                 {
-                                    if (dataReceive != null && dataReceive.code == 0)
+                                    if (dataReceive != null && dataReceive.code == (int)CreditResponseDataCode.CODE_OK)
                                     {
                                         if (dataReceive.data.rest_collect_number > 0)
                                         {
