@@ -213,6 +213,13 @@ namespace Game.Tests
             }
             Spin(game, 4);
             Assert.Equal("0", Text(WHEEL + "m_TxtCount"));
+            // The stock reply has to come while the wheel turns, so the frames keep pace with real time until it has.
+            for (int i = 0; !game.output.Contains("WheelHack"); i++)
+            {
+                Assert.True(i < 60, "no stock reply while the wheel turned");
+                game.Step(0.1f);
+                System.Threading.Thread.Sleep(50);
+            }
             game.StepUntil(() => game.Panel<WheelActivityPlayPanel>() != null, "the no-prize round");
             Assert.Null(game.Panel<WheelActivityRewardPanel>());
             game.Click(WHEEL + "m_ImgWheelBg/m_BtnRoll");
@@ -488,9 +495,14 @@ namespace Game.Tests
             GameHarness game = Board(dir, port);
             Transform rocket = Player.Commands.Find("MainPanel/Rocket").transform;
             Vector3 rest = rocket.position;
-            game.Step(40.5f);
+            ParticleSystem particle = rocket.GetComponentInChildren<ParticleSystem>();
+            // Waiting for the server at the start runs game time too, so the first flight may be over.
+            for (float t = 0; !particle.isPlaying; t += 0.5f)
+            {
+                Assert.True(t < 120, "the rocket never flew");
+                game.Step(0.5f);
+            }
             Assert.NotEqual(rest, rocket.position);
-            Assert.True(rocket.GetComponentInChildren<ParticleSystem>().isPlaying);
             game.Click("MainPanel/Rocket/m_BtnRocket");
             Assert.NotNull(game.Panel<TimeActivityPlayPanel>());
             Assert.Equal(-10000f, rocket.localPosition.x);
